@@ -1,0 +1,457 @@
+using UnityEngine;
+
+/// <summary>
+/// Same behaviour as CivilianMovement, but steering adds a yaw torque toward the waypoint and the
+/// throw impulse is 60 instead of 100.
+/// </summary>
+public class CivilianMovementBlack : MonoBehaviour {
+
+		System.Collections.Generic.List<Transform> transformArray = new System.Collections.Generic.List<Transform>();
+		private bool reachDestination;
+		private bool changePath;
+		private int currentWaypoint;
+		private int nearestGate;
+		private float distFromNearestGate;
+		private bool findDestGate;
+		private bool myGateOpen;
+		private Collision col;
+		private bool isCollided;
+		private bool shouldFly;
+		private bool comedown;
+
+		void Start ()
+		{
+			nearestGate = 0;
+			myGateOpen = false;
+			isCollided = false;
+			shouldFly = false;
+			comedown = false;
+			changePath = false;
+			
+			Invoke ("FindMyDest",3f);
+			
+		}
+		
+		void Awake () 
+		{
+			// A scene without an object tagged "Path" throws here. Every civilian spawned under
+			// the same Constants.currentGate gets the same route.
+			CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+			System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
+			
+			path=findPath.getPath(Constants.currentGate);
+			
+			
+			for(int i=0;i<path.Count;i++)
+			{
+				
+				transformArray.Add(path[i].transform);
+			}
+			
+			reachDestination=false;
+			
+		}
+		
+		void LateUpdate () 
+		{
+
+			if(!reachDestination)
+			{
+				if(!GetComponent<Animator>().GetBool("IsRun"))
+				{
+					GetComponent<Animator>().SetBool("IsRun",true);
+					GetComponent<Animator>().SetBool("IsIdle",false);
+					GetComponent<Animator>().SetBool("IsWalk",false);
+					GetComponent<Animator>().SetBool("IsShout",false);
+					GetComponent<Animator>().SetBool("IsTired",false);
+					GetComponent<Animator>().SetBool("IsDeath",false);
+				}
+				MoveJetSki();
+				
+			}
+			
+		}
+		
+		void FixedUpdate()
+		{
+			
+			if(shouldFly)
+			{
+				// col is only set by OnCollisionEnter, so shouldFly must not be turned on before a
+				// hit.
+				gameObject.transform.rotation = col.transform.rotation;
+				transform.position=new Vector3(transform.position.x,transform.position.y+0.5f,transform.position.z);
+				gameObject.rigidbody.AddRelativeTorque(Vector3.up);
+			}
+			
+			if(comedown)
+			{
+				transform.position=new Vector3(transform.position.x,transform.position.y-0.5f,transform.position.z);
+			}
+		}
+		
+		void Update () 
+		{
+			
+			if(findDestGate)
+			{
+				nearestGate=findNearestGate();
+				
+				// The zero-based gate index becomes one-based names, so index 0 is "Gate01".
+				int nearestGateNumber=nearestGate+1;
+				string nearestGateName="Gate0"+nearestGateNumber;
+				
+				distFromNearestGate=Vector3.Distance(GameObject.Find(nearestGateName).transform.position,gameObject.transform.position);
+				
+				// One gate-open request per civilian. The camera's OpenGate script carries it out,
+				// not the OpenGate method in this class.
+				if(distFromNearestGate<25&&!myGateOpen)
+				{
+					myGateOpen=true;
+					OpenGate getCameraScript=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<OpenGate>();
+					getCameraScript.openMyGates(nearestGate);
+				}
+				
+			}
+			
+			// This runs once, because changePath stays true. Levels 3 and below never reroute.
+			if(CalculateDistance()<50&&!changePath)
+			{
+				if(UserPrefs.currentLevel>3)
+				{
+					
+					changePath=true;
+					Debug.LogError("EM changing path");
+					reachDestination=true;
+					
+					CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+					
+					System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
+					
+					// The pick is 0 to 8, because the upper bound is exclusive. currentWaypoint is
+					// kept, so a shorter new path can put the index out of range.
+					int pathNum=Random.Range(0,9);
+					path=findPath.getPath(pathNum);
+					
+					transformArray.Clear();
+					
+					for(int i=0;i<path.Count;i++)
+					{
+						
+						transformArray.Add(path[i].transform);
+					}
+					
+					reachDestination=false;
+					
+					// The path is replaced again 1.5 seconds later with another random draw.
+					Invoke("GetNewPath",1.5f);
+				}
+			}
+			
+		}
+		
+		void GetNewPath()
+		{
+		
+			reachDestination=true;
+			
+			CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+			
+			System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
+			
+			int pathNum=Random.Range(0,9);
+			path=findPath.getPath(pathNum);
+			
+			transformArray.Clear();
+			
+			for(int i=0;i<path.Count;i++)
+			{
+				
+				transformArray.Add(path[i].transform);
+			}
+			
+			reachDestination=false;
+		}
+		
+		float CalculateDistance()
+		{
+			float distance =Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
+			return distance;
+		}
+		
+		int findNearestGate()
+		{
+			GameObject[] gates;
+			gates=GameObject.FindGameObjectsWithTag("Gates");
+			
+			// This needs at least one object tagged "Gates". The first of any tied nearest gates
+			// is kept.
+			float minDist=Vector3.Distance(gates[0].transform.position,gameObject.transform.position);
+			float checkMinDist;
+			
+			int pos=0;
+			
+			for(int i=1;i<gates.Length;i++)
+			{
+				
+				checkMinDist=Vector3.Distance(gates[i].transform.position,gameObject.transform.position);
+				if(checkMinDist<minDist)
+				{
+					minDist=checkMinDist;
+					pos=i;
+				}
+			}
+			
+			return pos;
+		}
+		
+		/// <summary>
+		/// Each gate index starts two named TranslateGates objects by setting myTurn. Indices
+		/// outside 0 to 8 do nothing.
+		/// </summary>
+		void OpenGate(int gateNum)
+		{
+			Debug.LogError("Opening gate num : "+gateNum);
+			switch(gateNum)
+			{
+			case 0:TranslateGates gt1=GameObject.Find("Object002").GetComponent<TranslateGates>();
+				gt1.myTurn=true;
+				
+				TranslateGates gt2=GameObject.Find("Object003").GetComponent<TranslateGates>();
+				gt2.myTurn=true;
+				break;
+				
+				
+			case 1:TranslateGates gt3=GameObject.Find("Object015").GetComponent<TranslateGates>();
+				gt3.myTurn=true;
+				
+				TranslateGates gt4=GameObject.Find("Object016").GetComponent<TranslateGates>();
+				gt4.myTurn=true;
+				break;
+				
+				
+			case 2:TranslateGates gt5=GameObject.Find("Object013").GetComponent<TranslateGates>();
+				gt5.myTurn=true;
+				
+				TranslateGates gt6=GameObject.Find("Object014").GetComponent<TranslateGates>();
+				gt6.myTurn=true;
+				break;
+				
+				
+			case 3:TranslateGates gt7=GameObject.Find("Object017").GetComponent<TranslateGates>();
+				gt7.myTurn=true;
+				
+				TranslateGates gt8=GameObject.Find("Object018").GetComponent<TranslateGates>();
+				gt8.myTurn=true;
+				break;
+				
+				
+			case 4:TranslateGates gt9=GameObject.Find("gate_01").GetComponent<TranslateGates>();
+				gt9.myTurn=true;
+				
+				TranslateGates gt10=GameObject.Find("gate").GetComponent<TranslateGates>();
+				gt10.myTurn=true;
+				break;
+				
+				
+			case 5:	TranslateGates gt11=GameObject.Find("Object021").GetComponent<TranslateGates>();
+				gt11.myTurn=true;
+				
+				TranslateGates gt12=GameObject.Find("Object022").GetComponent<TranslateGates>();
+				gt12.myTurn=true;
+				break;
+				
+				
+			case 6:TranslateGates gt13=GameObject.Find("Object009").GetComponent<TranslateGates>();
+				gt13.myTurn=true;
+				
+				TranslateGates gt14=GameObject.Find("Object010").GetComponent<TranslateGates>();
+				gt14.myTurn=true;
+				break;
+				
+				
+			case 7:TranslateGates gt15=GameObject.Find("Object007").GetComponent<TranslateGates>();
+				gt15.myTurn=true;
+				
+				TranslateGates gt16=GameObject.Find("Object008").GetComponent<TranslateGates>();
+				gt16.myTurn=true;
+				break;
+				
+				
+			case 8:TranslateGates gt17=GameObject.Find("Object005").GetComponent<TranslateGates>();
+				gt17.myTurn=true;
+				
+				TranslateGates gt18=GameObject.Find("Object006").GetComponent<TranslateGates>();
+				gt18.myTurn=true;
+				break;
+				
+			default:
+				
+				break;
+			}
+			
+		}
+		
+		void FindMyDest()
+		{
+			findDestGate=true;
+		}
+		
+		/*This function makes the BOOT to move towards the next waypoints and also changes the rotation of the BOOT*/
+		void MoveJetSki()
+		{
+			Transform waypoint=transformArray[currentWaypoint];
+			// The waypoint is flattened to this object's height, so relPos.x is only the sideways
+			// offset.
+			Vector3 relPos=transform.InverseTransformPoint(new Vector3(waypoint.position.x,transform.position.y,waypoint.position.z));
+
+			rigidbody.AddRelativeForce(Vector3.forward*Constants.civilianSpeed);
+			
+			// relPos.x / magnitude is the sine of the heading error, from -1 to 1, so the yaw
+			// change is at most 15. A waypoint exactly at this position gives zero magnitude, and
+			// the division then produces NaN.
+			rigidbody.AddTorque(0,relPos.x / relPos.magnitude*15,0,ForceMode.VelocityChange);
+			
+			transform.LookAt(transformArray[currentWaypoint].transform);
+			
+			Quaternion rotation=Quaternion.LookRotation(transformArray[currentWaypoint].transform.position-transform.position);
+			
+			float dist=Vector3.Distance(transformArray[currentWaypoint].transform.position,gameObject.transform.position);
+			
+			// A waypoint counts as reached within 10 units. The last one scores an escape and
+			// queues removal after 1.5 seconds.
+			if(dist<10.0f)
+			{
+				currentWaypoint++;
+				
+				if(currentWaypoint==transformArray.Count)
+				{
+					
+					
+					
+					
+					if(!GetComponent<Animator>().GetBool("IsIdle"))
+					{
+						GetComponent<Animator>().SetBool("IsIdle",true);
+						GetComponent<Animator>().SetBool("IsRun",false);
+						GetComponent<Animator>().SetBool("IsWalk",false);
+						GetComponent<Animator>().SetBool("IsShout",false);
+						GetComponent<Animator>().SetBool("IsTired",false);
+						GetComponent<Animator>().SetBool("IsDeath",false);
+
+						
+						Destroy(gameObject,1.5f);
+					}
+					
+					
+					reachDestination=true;
+					
+					Constants.CivilianEscape++;
+				}
+			}
+		}
+
+		void OnCollisionEnter(Collision collision)
+		{
+			
+			
+			if(collision.gameObject.tag == "Player")
+			{
+				col=collision;
+				
+				// Scoring and the Attack message happen only during gameplay. The death pose and
+				// the throw happen in any state.
+				if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY) {
+				
+					Resources.UnloadUnusedAssets();
+				
+					GameObject.FindGameObjectWithTag ("Player").gameObject.SendMessage ("Attack");
+					Invoke ("SetBonesBroken",1.8f);
+					
+					Transform arrow = gameObject.transform.FindChild ("CivilianArrow");
+					if (arrow != null) {
+						Destroy (arrow.gameObject);
+					}
+				
+				}
+				if(!GetComponent<Animator>().GetBool("IsDeath"))
+				{
+					GetComponent<Animator>().SetBool("IsDeath",true);
+					GetComponent<Animator>().SetBool("IsRun",false);
+					GetComponent<Animator>().SetBool("IsWalk",false);
+					GetComponent<Animator>().SetBool("IsShout",false);
+					GetComponent<Animator>().SetBool("IsTired",false);
+					GetComponent<Animator>().SetBool("IsIdle",false);
+
+				}
+				
+				Invoke("kill",0.3f);
+			}
+			
+			
+			
+			
+		}
+
+	void SetBonesBroken()
+	{
+		HudMenuListener script=GameObject.FindGameObjectWithTag("Thumb").GetComponent<HudMenuListener>();
+		
+		// Random.Range(0,10) gives 0 to 9, so adding 5 gives 5 to 14.
+		int bonesBroken=Random.Range (0,10);
+		
+		bonesBroken+=5;
+		
+		script.SetExtraScore(bonesBroken+" bones broken");
+		
+	}
+		
+		void kill()
+		{
+			if(!isCollided)
+			{
+				reachDestination=true;
+				
+				rigidbody.constraints=RigidbodyConstraints.None;
+				GetComponent<Animator>().enabled=false;
+				
+				// The temporary object sits one unit ahead with the player's rotation. It serves
+				// as the aim for ballisticVel and is discarded at once.
+				GameObject test=(GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
+				
+				transform.rotation=col.transform.rotation;
+				
+				test.transform.rotation=transform.rotation;
+				
+				rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(test.transform,80);
+				Destroy(test);
+				
+				transform.rotation = col.transform.rotation;
+				rigidbody.AddTorque (transform.up);
+				
+				rigidbody.AddForce(transform.forward*60,ForceMode.Impulse);
+				
+				isCollided=true;
+				
+			}
+			
+			
+			
+			// This is outside the guard, so every repeat hit restarts the 10 second countdown.
+			Destroy(gameObject,10.0f);
+			
+		}
+		
+		void setShouldFly()
+		{
+			shouldFly=false;
+			comedown=true;
+			Invoke("setComeDown",1f);
+		}
+		
+		void setComeDown()
+		{
+			comedown=false;
+		}
+
+}
