@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -118,11 +119,13 @@ public static class Scenes
 			spawnPoints[i] = Make("SpawnPoint0" + (i + 1), Ring(angle, GateRadius + 5), null).transform;
 			spawnPoints[i].rotation = Quaternion.LookRotation(-Ring(angle, 1));
 			float exit = (i + 4) * 360f / GateCount;
+			// Routes run straight in from their gate, then round the middle (4 to 6 points).
 			GameObject route = Make("Route0" + (i + 1), Ring(angle, GateRadius + 5), null, pathObject);
-			// Routes have 4 to 6 points.
-			for (int p = 0; p <= i % 3; p++) Make("Point" + (p + 1), Ring(angle + 80 + 25 * p, 30), null, route);
-			Make("ExitInside", Ring(exit, GateRadius - 5), null, route);
-			Make("ExitOutside", Ring(exit, GateRadius + 15), null, route);
+			List<Vector3> points = new List<Vector3> { Ring(angle, GateRadius - 40) };
+			for (int p = 1; p <= i % 3; p++) points.Add(Ring(angle + 40 * p, 30));
+			points.Add(Ring(exit, GateRadius - 5));
+			points.Add(Ring(exit, GateRadius + 15));
+			for (int p = 0; p < points.Count; p++) Make("Point" + (p + 1), Vector3.zero, null, route).transform.position = points[p];
 			finder.numOfPaths[i] = route.transform;
 		}
 
@@ -244,7 +247,7 @@ public static class Scenes
 	{
 		GameObject civilianPrefab = Make(name, Vector3.zero, "eat", null, true);
 		civilianPrefab.AddComponent<Animator>();
-		Body(civilianPrefab, 60, 1.3f, RigidbodyConstraints.FreezeRotation);
+		Body(civilianPrefab, 50, 1.25f, RigidbodyConstraints.FreezeRotation);
 		Box(civilianPrefab, 1, 2, 1);
 		Make("CivilianArrow", new Vector3(0, 3, 0), null, civilianPrefab, true);
 		civilianPrefab.AddComponent<T>();
