@@ -20,7 +20,7 @@ public class AnimationSwitcher : MonoBehaviour {
 	}
 
 	void setAnimation(){
-
+		animation.CrossFade(animations[Random.Range(0, animations.Length)]);
 
 	}
 }

@@ -109,6 +109,7 @@ public class BikerMovement : MonoBehaviour {
 			
 			arrayList=pathFinderScript.getPath(gateNo); // get the Transform
 			transformArray.Clear();  // clear the earlier waypoints to get the new ones
+			currentWaypoint = 0;
 			for(int i=0;i<arrayList.Count;i++){
 				
 				transformArray.Add(arrayList[i].transform); // add it into the biker's array
@@ -130,6 +131,7 @@ public class BikerMovement : MonoBehaviour {
 		
 		arrayList=pathFinderScript.getPath(gateNo);
 		transformArray.Clear();
+		currentWaypoint = 0;
 		for(int i=0;i<arrayList.Count;i++){
 			
 			transformArray.Add(arrayList[i].transform);

@@ -125,7 +125,8 @@ public class BullFighterController : MonoBehaviour {
 			Invoke("setAnimator", 1.2f);
 			Destroy(temp);
 			
-			Invoke("instantiateBullFighter",30.0f);
+			// The respawn is scheduled on the spawner, which outlives this fighter.
+			GameObject.FindGameObjectWithTag ("BullFighterPositions").GetComponent<BullFighterSpawning> ().Invoke ("instantiateBullFighters", 30.0f);
 			
 			Destroy(gameObject,3.0f);
 		}

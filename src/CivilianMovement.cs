@@ -143,9 +143,8 @@ public class CivilianMovement : MonoBehaviour {
 				int pathNum=Random.Range(0,9);
 				path=findPath.getPath(pathNum);
 				
-				// currentWaypoint is not reset, so the new path is entered at the index already
-				// reached. If that index is past the end of the new list, MoveJetSki throws.
 				transformArray.Clear();
+				currentWaypoint = 0;
 				
 				for(int i=0;i<path.Count;i++)
 				{
@@ -177,6 +176,7 @@ public class CivilianMovement : MonoBehaviour {
 		path=findPath.getPath(pathNum);
 
 		transformArray.Clear();
+		currentWaypoint = 0;
 
 		for(int i=0;i<path.Count;i++)
 		{

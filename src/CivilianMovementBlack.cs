@@ -128,12 +128,12 @@ public class CivilianMovementBlack : MonoBehaviour {
 					
 					System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 					
-					// The pick is 0 to 8, because the upper bound is exclusive. currentWaypoint is
-					// kept, so a shorter new path can put the index out of range.
+					// The pick is 0 to 8, because the upper bound is exclusive.
 					int pathNum=Random.Range(0,9);
 					path=findPath.getPath(pathNum);
 					
 					transformArray.Clear();
+					currentWaypoint = 0;
 					
 					for(int i=0;i<path.Count;i++)
 					{
@@ -163,6 +163,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 			path=findPath.getPath(pathNum);
 			
 			transformArray.Clear();
+			currentWaypoint = 0;
 			
 			for(int i=0;i<path.Count;i++)
 			{

@@ -123,6 +123,7 @@ public class CivilianMovementGreen : MonoBehaviour
 				int val=UnityEngine.Random.Range(0,9);
 				list=pathScript.getPath(val);
 				transformArray.Clear();
+				currentWaypoint = 0;
 				for(int i=0; i<list.Count; i++)
 				{
 					transformArray.Add(list[i].transform);							
@@ -143,6 +144,7 @@ public class CivilianMovementGreen : MonoBehaviour
 		int val=UnityEngine.Random.Range(0,9);
 		list=pathScript.getPath(val);
 		transformArray.Clear();
+		currentWaypoint = 0;
 		for(int i=0; i<list.Count; i++)
 		{
 			transformArray.Add(list[i].transform);							

@@ -127,6 +127,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 			tempArray = civilianPathFinder.getPath(rand);
 			
 			transformArray.Clear();	//empty the array
+			currentWaypoint = 0;
 
 			for (int i = 0; i < tempArray.Count; i++)
 			{
@@ -153,6 +154,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 		tempArray = civilianPathFinder.getPath(rand);
 		
 		transformArray.Clear();	//empty the array
+		currentWaypoint = 0;
 		
 		for (int i = 0; i < tempArray.Count; i++)
 		{

@@ -15,9 +15,9 @@ public class CivilianSpawning : MonoBehaviour {
 	private bool isfirstperson = true;
 	void Start () {
 
-		// Speed rises 0.5% per level times episode, so level 3 in episode 2 adds 3%. It builds on
-		// the current static value, so each run of Start compounds it.
-		Constants.civilianSpeed += Constants.civilianSpeed * 0.005f * UserPrefs.currentLevel * UserPrefs.currentEpisode;
+		// Speed rises 0.5% per level times episode, so level 3 in episode 2 adds 3%. It is rebuilt
+		// from the base speed on every load, so it does not compound.
+		Constants.civilianSpeed = 950f + 950f * 0.005f * UserPrefs.currentLevel * UserPrefs.currentEpisode;
 
 
 		Constants.timedOut = false;

@@ -101,7 +101,7 @@ public class Constants
 	public static int ChallengeReward = 20;
 	public static bool CameraChange = false;
 	/// <summary>
-	/// Only row 0 exists, indexed as [episode, level] elsewhere, so any episode other than 0
+	/// Only row 0 exists, indexed as [episode - 1, level - 1], so any episode other than 1
 	/// throws. Each row needs levelsPerEpisode (18) entries.
 	/// </summary>
 	public static float [,]  timePerLevel = new float[,] {{ 13000f, 360f, 420f, 480f, 540f, 600f, 660f, 720f, 780f, 840f, 900f, 960f, 1020f, 1080f, 1120f, 1180f, 1240f, 1300f}};

@@ -129,9 +129,8 @@ public class FootballerBlue : MonoBehaviour {
 		
 
 			Path = PathFinder.getPath (newPath);
-			// currentWaypoint is not reset here, so the new route keeps the old index. If the new
-			// route is shorter, the index can run past its end.
 			transformArray.Clear();
+			currentWaypoint = 0;
 			for (int i = 0; i < Path.Count; i++) {
 				transformArray.Add (Path[i].transform);
 			}
@@ -236,6 +235,7 @@ public class FootballerBlue : MonoBehaviour {
 		int newPath = Random.Range (0, 9);
 		Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
+		currentWaypoint = 0;
 
 		for (int i = 0; i < Path.Count; i++) {
 			transformArray.Add (Path[i].transform);

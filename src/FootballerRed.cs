@@ -124,9 +124,8 @@ public class FootballerRed : MonoBehaviour {
 			
 			
 			Path = PathFinder.getPath (newPath);
-			// currentWaypoint keeps its old value, so the new route must have more waypoints than
-			// the current index.
 			transformArray.Clear();
+			currentWaypoint = 0;
 			for (int i = 0; i < Path.Count; i++) {
 				transformArray.Add (Path[i].transform);
 			}
@@ -231,6 +230,7 @@ public class FootballerRed : MonoBehaviour {
 		int newPath = Random.Range (0, 9);
 		Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
+		currentWaypoint = 0;
 
 		for (int i = 0; i < Path.Count; i++) {
 			transformArray.Add (Path[i].transform);

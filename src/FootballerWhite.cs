@@ -123,8 +123,8 @@ public class FootballerWhite : MonoBehaviour {
 			
 			
 			Path = PathFinder.getPath (newPath);
-			// The waypoint index is kept across the route swap.
 			transformArray.Clear();
+			currentWaypoint = 0;
 			for (int i = 0; i < Path.Count; i++) {
 				transformArray.Add (Path[i].transform);
 			}
@@ -225,6 +225,7 @@ public class FootballerWhite : MonoBehaviour {
 		int newPath = Random.Range (0, 9);
 		Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
+		currentWaypoint = 0;
 
 		for (int i = 0; i < Path.Count; i++) {
 			transformArray.Add (Path[i].transform);

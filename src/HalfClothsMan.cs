@@ -118,6 +118,7 @@ public class HalfClothsMan : MonoBehaviour
 			int gateNumForPath = Random.Range(0,9);
 			tempPath = pathFinder.getPath(gateNumForPath);  
 			transformArray.Clear();  
+			currentWaypoint = 0;
 			for (int i = 0; i < tempPath.Count; i++) {
 				transformArray.Add (tempPath [i].transform);
 			}
@@ -143,9 +144,8 @@ public class HalfClothsMan : MonoBehaviour
 		List<Transform> tempPath = new List<Transform> ();
 		int gateNumForPath = Random.Range(0,9);
 		tempPath = pathFinder.getPath(gateNumForPath);  
-		// currentWaypoint is not reset here, so the new route is resumed at the same index; a
-		// shorter new route makes that index out of range.
 		transformArray.Clear();   
+		currentWaypoint = 0;
 		for (int i = 0; i < tempPath.Count; i++) {
 			transformArray.Add (tempPath [i].transform);
 		}

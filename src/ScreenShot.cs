@@ -34,7 +34,8 @@ public class ScreenShot : MonoBehaviour
 		
 		// create new file and write to it.
 		byte[] bytes = texture.EncodeToPNG();
-		File.WriteAllBytes(Application.dataPath + "Desktop/testscreen-" + count + ".png", bytes);
+		Directory.CreateDirectory(Application.dataPath + "/Desktop");
+		File.WriteAllBytes(Application.dataPath + "/Desktop/testscreen-" + count + ".png", bytes);
 		// count restarts at zero for each instance, so a new session reuses earlier file names.
 		count++;
 		

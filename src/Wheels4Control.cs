@@ -539,6 +539,7 @@ public class Wheels4Control : MonoBehaviour
 
     void resetIdle()
     {
+        this.gameObject.GetComponent<Animator>().SetBool("IsIdle", true);
     }
 
     void OnGUI()

@@ -106,6 +106,7 @@ public class WomanMovement : MonoBehaviour {
 			int index = UnityEngine.Random.Range(0,9);
        		tempArray = PathFinder.getPath(index);
 			transformArray.Clear();
+			currentWaypoint = 0;
 			for(int i=0;i<tempArray.Count;i++)
 			{
         	  transformArray.Add(tempArray[i].transform);
@@ -124,6 +125,7 @@ public class WomanMovement : MonoBehaviour {
 			int index = UnityEngine.Random.Range(0,9);
        		tempArray = PathFinder.getPath(index);
 			transformArray.Clear();
+			currentWaypoint = 0;
 			for(int i=0;i<tempArray.Count;i++)
 			{
         	  transformArray.Add(tempArray[i].transform);
@@ -165,8 +167,6 @@ public class WomanMovement : MonoBehaviour {
 	
   private void MoveJetSki (){
 	 
-	 // currentWaypoint is not reset when the path changes, so if the new path is shorter this
-	 // index can go out of range.
 	 Transform currentWays = transformArray[currentWaypoint];	 
 	 Vector3 relativeWayPoint = transform.InverseTransformPoint(new Vector3(currentWays.position.x , transform.position.y , currentWays.position.z)); 		
 	 rigidbody.AddRelativeForce(Vector3.forward * Constants.civilianSpeed);
@@ -205,9 +205,9 @@ public class WomanMovement : MonoBehaviour {
    void CivilianDestroy()
    {
    		// This edits the shared per-level totals directly.
-   		Constants.totalFoodPerLevel[UserPrefs.currentEpisode,UserPrefs.currentLevel]--;	
+   		Constants.totalFoodPerLevel[UserPrefs.currentEpisode - 1,UserPrefs.currentLevel - 1]--;	
 		// When the count reaches zero the game ends and this civilian is not destroyed here.
-		if(Constants.totalFoodPerLevel[UserPrefs.currentEpisode,UserPrefs.currentLevel] <= 0)
+		if(Constants.totalFoodPerLevel[UserPrefs.currentEpisode - 1,UserPrefs.currentLevel - 1] <= 0)
 		{
 			Wheels4Control script = GameObject.FindGameObjectWithTag("Player").GetComponent<Wheels4Control>();
 			script.gameEnd();

@@ -117,6 +117,7 @@ public class WomanMovementJoan : MonoBehaviour
 			tempTransformArray 	   = gt.getPath (i);
 			
 			transformArray.Clear ();
+			currentWaypoint = 0;
 			for(int c=0; c<tempTransformArray.Count; c++)
 			{
 				transformArray.Add(tempTransformArray[c].transform);
@@ -138,6 +139,7 @@ public class WomanMovementJoan : MonoBehaviour
 		tempTransformArray 	   = gt.getPath (i);
 		
 		transformArray.Clear ();
+		currentWaypoint = 0;
 		for(int c=0; c<tempTransformArray.Count; c++)
 		{
 			transformArray.Add(tempTransformArray[c].transform);
