@@ -189,17 +189,17 @@ public static class Scenes
 		// Bystanders, animals and footballers.
 		GameObject bystander = Make("Bystander", new Vector3(-12, 0, 30));
 		bystander.AddComponent<Animator>();
-		Body(bystander, 70, 1, RigidbodyConstraints.FreezeRotation);
+		Body(bystander, 1, 0, RigidbodyConstraints.FreezeRotation);
 		Box(bystander, 1, 2, 1);
 		bystander.AddComponent<civilian>();
 		GameObject deer = Make("Deer", new Vector3(0, 0, 100));
 		deer.AddComponent<Animator>();
-		Body(deer, 100, 1, RigidbodyConstraints.FreezeRotation);
+		Body(deer, 1, 0, RigidbodyConstraints.FreezeRotation);
 		Box(deer, 1, 1.5f, 2);
 		deer.AddComponent<preyController>();
 		GameObject footballer = Make("Footballer", new Vector3(0, 0, 130));
 		footballer.AddComponent<Animator>();
-		Body(footballer, 70, 1, RigidbodyConstraints.FreezeRotation);
+		Body(footballer, 1, 0, RigidbodyConstraints.FreezeRotation);
 		Box(footballer, 1, 2, 1);
 		footballer.AddComponent<FootBallPlayerController>();
 		GameObject walker = Make("Walker", new Vector3(-20, 0, 50));
@@ -257,7 +257,7 @@ public static class Scenes
 	static GameObject Biker()
 	{
 		GameObject biker = Civilian<BikerMovement>("MountainBiker");
-		biker.rigidbody.mass = 30;
+		biker.rigidbody.mass = 25;
 		biker.AddComponent<CarBlast>();
 		RotateWheelsBike wheels = biker.AddComponent<RotateWheelsBike>();
 		wheels.F_Tyre = Make("F_Tyre", new Vector3(0, 0.4f, 0.8f), null, biker, true);
@@ -268,7 +268,7 @@ public static class Scenes
 	static void Hurdle(string name, Vector3 position)
 	{
 		GameObject hurdle = Make(name, position);
-		Body(hurdle, 50, 1);
+		Body(hurdle, 1, 0);
 		Box(hurdle, 1, name == "LightPole" ? 6 : 1, 1);
 		hurdle.AddComponent<HurdlesCollider>();
 	}
