@@ -82,7 +82,8 @@ public static class Scenes
 		GameObject bull = Make("Bull", Vector3.zero, "Player");
 		bull.AddComponent<Renderer>();
 		bull.AddComponent<Animator>();
-		Body(bull, 500, 0, RigidbodyConstraints.FreezeRotation);
+		// Gravity is off but while jumping (Wheels4Control.setGravity).
+		Body(bull, 500, 0, RigidbodyConstraints.FreezeRotation).useGravity = false;
 		Box(bull, 2, 2, 4);
 		bull.AddComponent<ConstantForce>();
 		Wheels4Control control = bull.AddComponent<Wheels4Control>();

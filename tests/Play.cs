@@ -28,7 +28,10 @@ public abstract class Play : IDisposable
 	{
 		UnityEngine.Random.InitState(seed);
 		Scenes.Load(Constants.SCENE_EPISODE1, level, control, platform);
+		civilians = Spawner.Civilians;
 	}
+
+	static GameObject[] civilians;
 
 	protected static void Run(float seconds) { EngineHost.Run(seconds); }
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
@@ -56,7 +59,7 @@ public abstract class Play : IDisposable
 	/// where it meets the bull.</summary>
 	protected static GameObject Meet(string prefabName, Vector3 at)
 	{
-		GameObject prefab = Array.Find(Spawner.Civilians, c => c.name == prefabName);
+		GameObject prefab = Array.Find(civilians, c => c.name == prefabName);
 		Constants.currentGate = 0;
 		return (GameObject)UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity);
 	}
@@ -67,6 +70,17 @@ public abstract class Play : IDisposable
 		GameObject go = Find(name);
 		go.transform.position = at;
 		return go;
+	}
+
+	/// <summary>Runs frame by frame until the condition holds; false if it never did.</summary>
+	protected static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds / EngineHost.FrameStep; i++)
+		{
+			if (condition()) return true;
+			EngineHost.Step();
+		}
+		return condition();
 	}
 
 	/// <summary>Runs frame by frame; returns each new object tagged eat with where it appeared.</summary>
