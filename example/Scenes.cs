@@ -159,11 +159,11 @@ public static class Scenes
 		fighter.AddComponent<BullFighterController>();
 		fighterPositions.AddComponent<BullFighterSpawning>().bull_fighter = fighter;
 
+		Make("Gun", new Vector3(-14, 1.5f, 160), "Gun").AddComponent<Renderer>();
 		GameObject shooter = Make("Shooter", new Vector3(14, 0, 120));
 		shooter.AddComponent<Animator>();
 		Box(shooter, 1, 2, 1);
 		Make("Gun", new Vector3(0.5f, 1.5f, 0.5f), "Gun", shooter).AddComponent<Renderer>();
-		Make("Gun", new Vector3(-14, 1.5f, 160), "Gun").AddComponent<Renderer>();
 		shooter.AddComponent<ShooterController>();
 
 		// Props along the bull's way and beside it.
