@@ -65,12 +65,27 @@ public class CivilianTests : Play
 		Assert.NotEqual(exit, LeavesBy(RunSpawning(3.5f).Single().Key, 60));
 	}
 
-	[Fact]
-	public void ReroutedCiviliansOfEveryKindKeepRunning()
+	[Theory]
+	[InlineData("Civilian")] [InlineData("CivilianBlack")] [InlineData("CivilianBlue")] [InlineData("CivilianBrown")]
+	[InlineData("CivilianGreen")] [InlineData("CivilianWhite")] [InlineData("FootballerBlue")] [InlineData("FootballerRed")]
+	[InlineData("FootballerWhite")] [InlineData("HalfClothsMan")] [InlineData("Woman")] [InlineData("WomanJoan")]
+	[InlineData("MountainBiker")]
+	public void ACivilianSentOntoAShorterRouteRunsItFromItsFirstPoint(string prefab)
 	{
-		Level(8, seed: 5);
-		Run(200);
-		Assert.True(Constants.CivilianEscape > 10);
+		// Route 3 has 6 points; past its fifth, the civilian meets the bull when every route is the
+		// 4-point route 1.
+		Level(4);
+		Place("Bull", away);
+		CivilianPathFinder routes = Find("Path").GetComponent<CivilianPathFinder>();
+		Transform longRoute = routes.numOfPaths[2], shortRoute = routes.numOfPaths[0];
+		Assert.Equal(6, longRoute.GetComponentsInChildren<Transform>().Length);
+		GameObject civilian = Meet(prefab, longRoute.position, 2);
+		Vector3 fifth = longRoute.GetChild(3).position;
+		Assert.True(RunUntil(() => Vector3.Distance(civilian.transform.position, fifth) < 9, 30));
+		for (int i = 0; i < routes.numOfPaths.Length; i++) routes.numOfPaths[i] = shortRoute;
+		Place("Bull", civilian.transform.position + new Vector3(40, 0, 0));
+		Run(3);
+		Assert.True(Vector3.Distance(civilian.transform.position, fifth) > 30);
 	}
 
 	[Fact]

@@ -55,12 +55,12 @@ public abstract class Play : IDisposable
 	/// civilian opens a gate.</summary>
 	protected static void NoWalkers() { OnlySpawn("MountainBiker"); }
 
-	/// <summary>A civilian of that prefab made as the spawner makes one, on gate 0's route, standing
-	/// where it meets the bull.</summary>
-	protected static GameObject Meet(string prefabName, Vector3 at)
+	/// <summary>A civilian of that prefab made as the spawner makes one, on that gate's route,
+	/// standing where it meets the bull.</summary>
+	protected static GameObject Meet(string prefabName, Vector3 at, int gate = 0)
 	{
 		GameObject prefab = Array.Find(civilians, c => c.name == prefabName);
-		Constants.currentGate = 0;
+		Constants.currentGate = gate;
 		return (GameObject)UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity);
 	}
 
