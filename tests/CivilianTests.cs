@@ -145,9 +145,8 @@ public class CivilianTests : Play
 		OnlySpawn("MountainBiker");
 		GameObject biker = RunSpawning(3.5f).Single().Key;
 		Assert.True(biker.GetComponent<Animator>().GetBool("IsRide"));
-		Quaternion wheel = biker.transform.Find("F_Tyre").localRotation;
 		Run(0.1f);
-		Assert.NotEqual(wheel.x, biker.transform.Find("F_Tyre").localRotation.x);
+		Assert.True(Vector3.Dot(biker.transform.up, biker.transform.Find("F_Tyre").up) < 0.9f);
 
 		Place("Bull", biker.transform.position);
 		Run(0.5f);

@@ -50,7 +50,6 @@ namespace UnityEngine
 		public static void Tap() { Input.mouseDown = true; }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
-		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static void SetDataFolder(string folder) { Application.SetFolder(folder); }
 
 		public static void Run(float seconds)

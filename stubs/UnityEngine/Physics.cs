@@ -11,8 +11,7 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112
 	}
 
 	public static class Physics
@@ -78,7 +77,7 @@ namespace UnityEngine
 	{
 		public float mass = 1;
 		public float drag = 0;
-		public float angularDrag = 0.05f;
+		float angularDrag = 0.05f;
 		public bool useGravity = true;
 		public bool isKinematic = false;
 		public bool detectCollisions = true;
