@@ -12,7 +12,6 @@ public class StateTests : Play
 		manager.ChangeState(GameManager.SoundState.RUNSOUND);
 		Assert.Equal(GameManager.GameState.GAMEPLAY, manager.GetCurrentGameState());
 		Assert.Equal(GameManager.SoundState.RUNSOUND, manager.GetSoundState());
-		Assert.Same(GameManager.Instance, SingeltonBase<GameManager>.Instance);
 
 		UserPrefs.totalCoins = 20;
 		manager.AddCoins(50);

@@ -194,7 +194,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collision(Collider other) { collider = other; }
+		internal Collision(Collider other) { collider = other; }
 		public Collider collider { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
