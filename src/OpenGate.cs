@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Slides gate halves open when a pedestrian nears and closes them 4 seconds later; gateStatus
@@ -12,6 +13,12 @@ public class OpenGate : MonoBehaviour {
     /// case and do nothing.
     /// </summary>
     bool [] gateStatus = new bool [9];
+    /// <summary>
+    /// Every close comes 4 seconds after its own open and every close slide takes 1 second, so
+    /// the first gate opened is the first closed and the first to end its slide.
+    /// </summary>
+    Queue<int> openedGates = new Queue<int>();
+    Queue<int> closingGates = new Queue<int>();
 
 	// Use this for initialization
 	void Start () {
@@ -47,17 +54,13 @@ public class OpenGate : MonoBehaviour {
                         GameObject gateRight = GameObject.Find("Object003");
                         Vector3 finalPos = gateLeft.transform.position;
                         finalPos.x -= 6.0f;
-                        // Targets are taken from the current positions, so if a gate opens while a
-                        // close tween is still running, its halves end up away from their resting
-                        // place.
+                        // Targets are taken from the current positions; a gate stays marked open
+                        // until its close slide has ended, so it starts from its resting place.
                         iTween.MoveTo(gateLeft.gameObject, finalPos, 0.8F);
                         finalPos = gateRight.transform.position;
                         finalPos.x += 6.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        // Only one gate number is remembered. If a second gate opens within 4
-                        // seconds, both pending closes act on the later gate and the earlier gate
-                        // stays open.
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         // The flag is set after this call, but Invoke is deferred, so the order
                         // does not matter here.
                         Invoke("CloseMyGate", 4.0f);                
@@ -75,7 +78,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.z -= 6.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);                
                        
@@ -92,7 +95,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.z += 6.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);                        
                         
@@ -110,7 +113,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.y += 9.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);
                        
@@ -130,7 +133,7 @@ public class OpenGate : MonoBehaviour {
                         // The right half tweens in 0.08 seconds, not 0.8 like the left, so the two
                         // halves move at different speeds.
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.08F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);                       
                         
@@ -148,7 +151,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.y += 10.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);
                         
@@ -168,7 +171,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.z += 6.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);
                    
@@ -186,7 +189,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.z += 6.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);     
                         
@@ -204,7 +207,7 @@ public class OpenGate : MonoBehaviour {
                         finalPos = gateRight.transform.position;
                         finalPos.y += 10.0f;
                         iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
-                        gatePos = gateNum;
+                        openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);
                         
@@ -218,11 +221,13 @@ public class OpenGate : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs 4 seconds after an open and reverses the offsets of the gate stored in gatePos. The
-    /// gateStatus check keeps a second scheduled close from moving the same gate further.
+    /// Runs 4 seconds after an open and reverses the offsets of the gate that open scheduled it
+    /// for; the gate is marked closed when its 1 second slide has ended.
     /// </summary>
     void CloseMyGate()
     {
+        gatePos = openedGates.Dequeue();
+        closingGates.Enqueue(gatePos);
         Debug.LogError("Close Gates"+gatePos);
         switch (gatePos)
         {
@@ -238,7 +243,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.x -= 6.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
                    
                 }
@@ -254,7 +259,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.z += 6.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
                     
                     
@@ -271,7 +276,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.z -=6.0F;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
                     
                    
@@ -288,7 +293,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.y -= 9.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
 
                 }
@@ -304,7 +309,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.x -= 5.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
 
                 }
@@ -320,7 +325,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.y -= 10.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
 
                 }
@@ -337,7 +342,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.z -= 6.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
                     
                 }
@@ -353,7 +358,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.z -= 6.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
                     
                 }
@@ -369,7 +374,7 @@ public class OpenGate : MonoBehaviour {
                     finalPos = gateRight.transform.position;
                     finalPos.y -= 10.0f;
                     iTween.MoveTo(gateRight.gameObject, finalPos, 1.0F);
-                    gateStatus[gatePos] = false;
+                    Invoke("GateClosed", 1.0f);
                     
                     
                 }
@@ -377,5 +382,10 @@ public class OpenGate : MonoBehaviour {
             default:
                 break;
         }
+    }
+
+    void GateClosed()
+    {
+        gateStatus[closingGates.Dequeue()] = false;
     }
 }

@@ -20,6 +20,33 @@ public class GateTests : Play
 	}
 
 	[Fact]
+	public void TwoGatesOpenedWithin4SecondsBothClose()
+	{
+		Level(1);
+		NoWalkers();
+		Vector3 first = Find("Object002").transform.position, second = Find("gate").transform.position;
+		Gates.openMyGates(0);
+		Run(1);
+		Gates.openMyGates(4);
+		Run(5.5f);
+		Assert.Equal(first, Find("Object002").transform.position);
+		Assert.Equal(second, Find("gate").transform.position);
+	}
+
+	[Fact]
+	public void AGateIsNotOpenedAgainDuringItsCloseSlide()
+	{
+		Level(1);
+		NoWalkers();
+		Vector3 rest = Find("Object017").transform.position;
+		Gates.openMyGates(3);
+		Run(4.5f);
+		Gates.openMyGates(3);
+		Run(6);
+		Assert.Equal(rest, Find("Object017").transform.position);
+	}
+
+	[Fact]
 	public void GateRules()
 	{
 		// A gate is not opened again while open, and every gate's halves come back in place.
