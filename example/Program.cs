@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// dotnet run --project example -- SCENE [level=N] [control=1|2] [platform=NAME]
+/// dotnet run --project example -- SCENE [level=N] [control=1|2] [whip=1] [platform=NAME]
 /// Loads the scene, then reads commands from standard input, one a line:
 ///   run SECONDS · axis NAME VALUE · key NAME · tap · tilt X Y Z · send OBJECT MESSAGE
 /// and prints a summary at the end.
@@ -14,20 +14,22 @@ public static class Program
 	{
 		if (args.Length == 0)
 		{
-			Console.Error.WriteLine("usage: SCENE [level=N] [control=1|2] [platform=NAME]   (SCENE: " + Constants.SCENE_EPISODE1 + " or " + Constants.SCENE_MENU + ")");
+			Console.Error.WriteLine("usage: SCENE [level=N] [control=1|2] [whip=1] [platform=NAME]   (SCENE: " + Constants.SCENE_EPISODE1 + " or " + Constants.SCENE_MENU + ")");
 			return 2;
 		}
 		int level = 1, control = 2;
+		bool whip = false;
 		RuntimePlatform? platform = null;
 		foreach (string option in args[1..])
 		{
 			string[] pair = option.Split('=');
 			if (pair[0] == "level") level = int.Parse(pair[1]);
 			else if (pair[0] == "control") control = int.Parse(pair[1]);
+			else if (pair[0] == "whip") whip = pair[1] == "1";
 			else if (pair[0] == "platform") platform = Enum.Parse<RuntimePlatform>(pair[1]);
 			else throw new ArgumentException("unknown option " + option);
 		}
-		Scenes.Load(args[0], level, control, platform);
+		Scenes.Load(args[0], level, control, platform, whip);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -49,6 +51,8 @@ public static class Program
 				default: Console.WriteLine("unknown command: " + line); break;
 			}
 		}
+		// The input has ended: the player quits, and Unity writes PlayerPrefs to disk on quitting.
+		PlayerPrefs.Save();
 
 		Console.WriteLine("== summary ==");
 		Console.WriteLine("game state: " + SingeltonBase<GameManager>.Instance.GetCurrentGameState());

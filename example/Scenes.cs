@@ -12,11 +12,12 @@ public static class Scenes
 	public const float GateRadius = 90;
 
 	/// <summary>Loads Constants.SCENE_EPISODE1 or Constants.SCENE_MENU into an empty scene, after
-	/// setting UserPrefs and the game state as the menu would before loading, and shows its first
-	/// frame, where the scripts start.</summary>
-	public static void Load(string scene, int level = 1, int control = 2, RuntimePlatform? platform = null)
+	/// setting UserPrefs, the whip mode and the game state as the menu would before loading, and
+	/// shows its first frame, where the scripts start.</summary>
+	public static void Load(string scene, int level = 1, int control = 2, RuntimePlatform? platform = null, bool whip = false)
 	{
 		EngineHost.Reset();
+		Constants.isWhip = whip;
 		if (platform.HasValue) EngineHost.SetPlatform(platform.Value);
 		if (scene == Constants.SCENE_EPISODE1)
 		{

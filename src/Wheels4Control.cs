@@ -1027,9 +1027,8 @@ public class Wheels4Control : MonoBehaviour
                 animator.SetBool("IsWalkBack", false);
                 animator.SetBool("IsAttackOnPress", false);
                 whipMovement();
-                // In keyboard builds, this whip branch reads the joystick component, which is
-                // assigned only in joystick mode.
-                if (joyStick.isJoyStickAlive)
+                // The joystick is only looked up in joystick mode; the keyboard axes steer below.
+                if (joyStick != null && joyStick.isJoyStickAlive)
                 {
                     wolfTurn();
                 }

@@ -24,7 +24,7 @@ public class BullTests : Play
 	}
 
 	[Fact]
-	public void TheBullMovesByKeyboardJoystickTiltAndWhip()
+	public void TheBullMovesByKeyboardJoystickAndTilt()
 	{
 		Level(2);
 		Axis(1);
@@ -40,12 +40,20 @@ public class BullTests : Play
 		Bull.SendMessage("setAccelerometerReference");
 		EngineHost.SetAcceleration(new Vector3(0, 0.4f, 0));
 		Assert.InRange(Goes(0.5f), 9f, 9.4f);
+	}
 
-		Level(2);
-		Constants.isWhip = true;
-		try { Assert.InRange(Goes(0.1f), 5f, 5.3f); }
-		finally { Constants.isWhip = false; }
-		Assert.True(BullAnimator.GetBool("IsRun"));
+	[Fact]
+	public void WhipModeFromTheStartRunsOnByItselfAndSteersByTheKeys()
+	{
+		Start("send Bull setAccelerometerReference\nrun 0.5\n", "Episode01", "level=2", "whip=1", "control=1");
+		Assert.True(Bull.transform.position.z > 10);
+		Assert.Equal(Vector3.forward, Bull.transform.forward);
+		Start("send Bull setAccelerometerReference\naxis Vertical 1\naxis Horizontal 1\nrun 1\n", "Episode01", "level=2", "whip=1", "control=1");
+		Assert.True(Bull.transform.position.z > 10);
+		Assert.True(Degrees(Bull.transform.forward, Vector3.forward) > 10);
+		// Without the option, the next load leaves whip mode off: the bull stands.
+		Start("send Bull setAccelerometerReference\nrun 0.5\n", "Episode01", "level=2", "control=1");
+		Assert.Equal(Vector3.zero, Bull.transform.position);
 	}
 
 	[Fact]

@@ -33,6 +33,17 @@ public abstract class Play : IDisposable
 
 	static GameObject[] civilians;
 
+	/// <summary>Runs the example's start with those options and that standard input.</summary>
+	protected static void Start(string input, params string[] options)
+	{
+		TextReader keyboard = Console.In;
+		TextWriter screen = Console.Out;
+		Console.SetIn(new StringReader(input));
+		Console.SetOut(TextWriter.Null);
+		try { Assert.Equal(0, Program.Main(options)); }
+		finally { Console.SetIn(keyboard); Console.SetOut(screen); }
+	}
+
 	protected static void Run(float seconds) { EngineHost.Run(seconds); }
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static GameObject Bull { get { return GameObject.FindGameObjectWithTag("Player"); } }

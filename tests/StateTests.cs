@@ -20,6 +20,16 @@ public class StateTests : Play
 	}
 
 	[Fact]
+	public void CoinsEarnedInARunAreThereAtTheNextStart()
+	{
+		Start("axis Vertical 1\nrun 3\n", "Episode01", "level=2");
+		int earned = UserPrefs.totalCoins;
+		Assert.True(earned > 0);
+		Start("axis Vertical 1\nrun 3\n", "Episode01", "level=2");
+		Assert.Equal(2 * earned, UserPrefs.totalCoins);
+	}
+
+	[Fact]
 	public void UserPrefsSurviveARestartOnlyWhenSaved()
 	{
 		Assert.Equal(1, UserPrefs.currentLevel);
