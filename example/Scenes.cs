@@ -105,7 +105,7 @@ public static class Scenes
 		mainCamera.AddComponent<ScreenShot>();
 
 		// The gates round the square, each with the two halves OpenGate slides, and the spawn
-		// point outside each; a route from each spawn point crosses the square to another gate.
+		// point inside each; a route from each spawn point crosses the square to another gate.
 		GameObject pathObject = Make("Path", Vector3.zero, "Path");
 		CivilianPathFinder finder = pathObject.AddComponent<CivilianPathFinder>();
 		Transform[] spawnPoints = new Transform[GateCount];
@@ -118,11 +118,11 @@ public static class Scenes
 				GameObject half = Make(gateHalves[i][h], Quaternion.AngleAxis(angle, Vector3.up) * new Vector3(h == 0 ? -3 : 3, 0, 0), null, gate);
 				half.AddComponent<TranslateGates>();
 			}
-			spawnPoints[i] = Make("SpawnPoint0" + (i + 1), Ring(angle, GateRadius + 5), null).transform;
+			spawnPoints[i] = Make("SpawnPoint0" + (i + 1), Ring(angle, GateRadius - 10), null).transform;
 			spawnPoints[i].rotation = Quaternion.LookRotation(-Ring(angle, 1));
 			float exit = (i + 4) * 360f / GateCount;
 			// Routes run straight in from their gate, then round the middle (4 to 6 points).
-			GameObject route = Make("Route0" + (i + 1), Ring(angle, GateRadius + 5), null, pathObject);
+			GameObject route = Make("Route0" + (i + 1), Ring(angle, GateRadius - 10), null, pathObject);
 			List<Vector3> points = new List<Vector3> { Ring(angle, GateRadius - 40) };
 			for (int p = 1; p <= i % 3; p++) points.Add(Ring(angle + 40 * p, 30));
 			points.Add(Ring(exit, GateRadius - 5));

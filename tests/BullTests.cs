@@ -164,7 +164,8 @@ public class BullTests : Play
 		Assert.True(RunUntil(() => Find("SteamSpray(Clone)") != null, 3));
 		Assert.Null(Find("SprayPos"));
 		Assert.True(RunUntil(() => Message == "+10 Coins", 3));
-		Assert.Equal(30, UserPrefs.totalCoins);
+		// The dustbin, knocked ahead, lands and is hit again.
+		Assert.Equal(35, UserPrefs.totalCoins);
 		Assert.True(RunUntil(() => Find("SteamSpray(Clone)") == null, 5));
 	}
 
@@ -307,14 +308,18 @@ public class BullTests : Play
 		Run(1);
 		Assert.Null(Find("Dust(Clone)"));
 
+		Axis(0);
 		Bull.SendMessage("Jump");
 		Bull.SendMessage("ApplyForce");
 		Assert.True(Bull.rigidbody.useGravity);
 		Assert.Equal(GameManager.SoundState.NONE, Sound);
 		Run(0.02f);
 		Assert.True(Bull.rigidbody.velocity.y > 5);
+		// The ground's friction brings it to rest where it lands.
+		Assert.True(RunUntil(() => Bull.transform.position.y == 0, 1));
+		Vector3 landed = Bull.transform.position;
 		Run(2);
 		Assert.False(Bull.rigidbody.useGravity);
-		Assert.Equal(0, Bull.transform.position.y, 3);
+		Assert.InRange(Vector3.Distance(landed, Bull.transform.position), 0, 0.5f);
 	}
 }

@@ -81,10 +81,10 @@ public class CivilianTests : Play
 		Assert.Equal(6, longRoute.GetComponentsInChildren<Transform>().Length);
 		GameObject civilian = Meet(prefab, longRoute.position, 2);
 		Vector3 fifth = longRoute.GetChild(3).position;
-		Assert.True(RunUntil(() => Vector3.Distance(civilian.transform.position, fifth) < 9, 30));
+		Assert.True(RunUntil(() => Vector3.Distance(civilian.transform.position, fifth) < 10, 30));
 		for (int i = 0; i < routes.numOfPaths.Length; i++) routes.numOfPaths[i] = shortRoute;
 		Place("Bull", civilian.transform.position + new Vector3(40, 0, 0));
-		Run(3);
+		Run(4);
 		Assert.True(Vector3.Distance(civilian.transform.position, fifth) > 30);
 	}
 

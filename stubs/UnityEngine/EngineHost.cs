@@ -194,9 +194,9 @@ namespace UnityEngine
 			return received;
 		}
 
-		internal static void SendMessage(GameObject go, string message, object arg, bool withArg)
+		internal static void SendMessage(GameObject go, string message)
 		{
-			if (!Deliver(go, message, arg, withArg)) Debug.LogError("SendMessage " + message + " has no receiver!");
+			if (!Deliver(go, message, null, false)) Debug.LogError("SendMessage " + message + " has no receiver!");
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)

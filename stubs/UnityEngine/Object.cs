@@ -103,8 +103,7 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public void SendMessage(string methodName) { Scene.SendMessage(this, methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Scene.SendMessage(this, methodName, value, true); }
+		public void SendMessage(string methodName) { Scene.SendMessage(this, methodName); }
 
 		public static GameObject Find(string name)
 		{
@@ -137,7 +136,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics: rigid bodies moved by forces, gravity and drag over a ground at
-// y = 0, box colliders that report when they begin to overlap. Bodies pass through each other.
+// y = 0 with Unity's default friction, box colliders that report when they begin to overlap.
+// Bodies pass through each other.
 using System;
 using System.Collections.Generic;
 
@@ -59,16 +60,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<Collider, Collider> pair in entered)
 			{
 				Collider a = pair.Key, b = pair.Value;
-				if (a.isTrigger || b.isTrigger)
-				{
-					Scene.Deliver(a.gameObject, "OnTriggerEnter", b, true);
-					Scene.Deliver(b.gameObject, "OnTriggerEnter", a, true);
-				}
-				else
-				{
-					Scene.Deliver(a.gameObject, "OnCollisionEnter", new Collision(b), true);
-					Scene.Deliver(b.gameObject, "OnCollisionEnter", new Collision(a), true);
-				}
+				Scene.Deliver(a.gameObject, "OnCollisionEnter", new Collision(b), true);
+				Scene.Deliver(b.gameObject, "OnCollisionEnter", new Collision(a), true);
 			}
 		}
 	}
@@ -142,7 +135,13 @@ namespace UnityEngine
 			if (position.y < 0)
 			{
 				position.y = 0;
-				if (velocity.y < 0) velocity.y = 0;
+				if (velocity.y < 0)
+				{
+					// The ground stops the fall; its friction (Unity's default, 0.6) takes off at
+					// most 0.6 of that push from the speed along the ground.
+					Vector3 along = new Vector3(velocity.x, 0, velocity.z);
+					velocity = along - along.normalized * Math.Min(along.magnitude, -0.6f * velocity.y);
+				}
 			}
 			transform.position = position;
 			float turn = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
@@ -155,7 +154,6 @@ namespace UnityEngine
 		static int lastId;
 		internal int id = ++lastId;
 		public bool enabled = true;
-		public bool isTrigger;
 
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual Vector3 HalfSize { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
