@@ -123,6 +123,7 @@ public class BikerMovement : MonoBehaviour {
 	// getting the new path
 
 	void GetNewPath(){
+		if (reachDestination) return;
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder pathFinderScript= GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
@@ -165,7 +166,7 @@ public class BikerMovement : MonoBehaviour {
 				index=i;
 			}
 		}
-		return index; // get the index
+		return int.Parse(gates[index].name.Substring(4)) - 1; // get the index
 	}
 
 	void FindMyDest(){

@@ -164,6 +164,7 @@ public class CivilianMovement : MonoBehaviour {
 
 	void GetNewPath()
 	{
+		if(reachDestination) return;
 		
 		Debug.LogError("New Path is Assigned ");
 		reachDestination=true;
@@ -216,9 +217,9 @@ public class CivilianMovement : MonoBehaviour {
 			}
 		}
 
-		// This index is in the order FindGameObjectsWithTag returns the gates, and Update ties
-		// that order to the "Gate0N" names.
-		return pos;
+		// The gate's number comes from its "Gate0N" name, whatever order FindGameObjectsWithTag
+		// returns the gates in.
+		return int.Parse(gates[pos].name.Substring(4)) - 1;
 	}
 
 

@@ -152,6 +152,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 		
 		void GetNewPath()
 		{
+			if(reachDestination) return;
 		
 			reachDestination=true;
 			
@@ -203,7 +204,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 				}
 			}
 			
-			return pos;
+			return int.Parse(gates[pos].name.Substring(4)) - 1;
 		}
 		
 		/// <summary>

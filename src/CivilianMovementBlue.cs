@@ -91,7 +91,7 @@ public class CivilianMovementBlue : MonoBehaviour
 		if(findDestGate)
 		{
 			nearestGate = findNearestGate();
-			// The search returns a zero-based index into the tagged array, but gate names are
+			// The search returns the gate's zero-based number, but gate names are
 			// one-based. For example, index 2 looks up "Gate03".
 			int convert = nearestGate + 1;
 			string gateName = "Gate0" + convert;
@@ -136,6 +136,7 @@ public class CivilianMovementBlue : MonoBehaviour
 	}
 	
 	void GetNewPath(){
+		if(reachDestination) return;
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		
@@ -178,7 +179,7 @@ public class CivilianMovementBlue : MonoBehaviour
 				index = i;
 			}
 		}
-		return index;
+		return int.Parse(objectGates[index].name.Substring(4)) - 1;
 	}
 	
 	private void FindMyDest()

@@ -95,7 +95,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 			{
 				nearestGate = findNearestGate();
 				int gateNumber = nearestGate + 1;
-				// Tag-search index 0 gives "Gate01" and index 8 gives "Gate09".
+				// Gate index 0 gives "Gate01" and index 8 gives "Gate09".
 				string gammeObjectName = "Gate0" + gateNumber.ToString();
 
 				distFromNearestGate = Vector3.Distance (GameObject.Find(gammeObjectName).transform.position,
@@ -144,6 +144,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 
 	void GetNewPath()
 	{
+		if(reachDestination) return;
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
@@ -190,7 +191,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 				nearestGate = i;
 			}
 		}
-		return nearestGate;
+		return int.Parse(gates[nearestGate].name.Substring(4)) - 1;
 	}
 	
 	void FindMyDest (){

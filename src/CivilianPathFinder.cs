@@ -29,6 +29,7 @@ public class CivilianPathFinder : MonoBehaviour {
 		// GetComponentsInChildren includes the root itself, so the root becomes the first
 		// waypoint.
 		Transform[] itemsLs = chldTransform.GetComponentsInChildren<Transform> ();
+		transformArray.Clear();
 		for(int i = 0; i < itemsLs.Length; i++)
 		{
 			transformArray.Add (itemsLs[i].transform);
@@ -36,8 +37,8 @@ public class CivilianPathFinder : MonoBehaviour {
 
 		Invoke ("CleanOldPoints", 1f);
 
-		// Every call returns the same list instance, which is cleared one second later, so callers
-		// copy it.
+		// Every call refills and returns the same list instance, which is cleared one second later,
+		// so callers copy it.
 		return transformArray;
 	}
 	

@@ -127,7 +127,7 @@ public class Footballer01Movement : MonoBehaviour {
 				nearestGate = i;
 			}
 		}
-		return nearestGate;
+		return int.Parse(gates[nearestGate].name.Substring(4)) - 1;
 	}
 	
 	void FindMyDest (){

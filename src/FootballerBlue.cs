@@ -157,8 +157,8 @@ public class FootballerBlue : MonoBehaviour {
 
 		GameObject[] gos;
 		gos = GameObject.FindGameObjectsWithTag ("Gates");
-		// Assumes at least one object tagged "Gates" exists. The returned index follows the order
-		// of FindGameObjectsWithTag.
+		// Assumes at least one object tagged "Gates" exists. The returned index is the gate's
+		// number, read from its name.
 		float distance = Vector3.Distance (gos [0].transform.position, gameObject.transform.position);
 		float curDistance;
 		int d = 0;
@@ -170,7 +170,7 @@ public class FootballerBlue : MonoBehaviour {
 			}
 		}
 
-		return d;
+		return int.Parse(gos [d].name.Substring(4)) - 1;
 	
 	}
 
@@ -223,6 +223,7 @@ public class FootballerBlue : MonoBehaviour {
 	}
 
 	void GetNewPath(){
+		if (reachDestination) return;
 
 		Debug.LogError ("New Path is Assigned ");
 		

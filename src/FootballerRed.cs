@@ -165,7 +165,7 @@ public class FootballerRed : MonoBehaviour {
 			}
 		}
 		
-		return d;
+		return int.Parse(gos [d].name.Substring(4)) - 1;
 		
 	}
 	
@@ -218,6 +218,7 @@ public class FootballerRed : MonoBehaviour {
 	}
 
 	void GetNewPath(){
+		if (reachDestination) return;
 
 		Debug.LogError ("New Path is Assigned ");
 		

@@ -150,8 +150,8 @@ public class FootballerWhite : MonoBehaviour {
 
 		GameObject[] gos;
 		gos = GameObject.FindGameObjectsWithTag ("Gates");
-		// At least one "Gates" object must exist. The result indexes the array returned by the tag
-		// search.
+		// At least one "Gates" object must exist. The result is the nearest gate's number, read
+		// from its name.
 		float distance = Vector3.Distance (gos [0].transform.position, gameObject.transform.position);
 		float curDistance;
 		int d = 0;
@@ -163,7 +163,7 @@ public class FootballerWhite : MonoBehaviour {
 			}
 		}
 
-		return d;
+		return int.Parse(gos [d].name.Substring(4)) - 1;
 	
 	}
 
@@ -213,6 +213,7 @@ public class FootballerWhite : MonoBehaviour {
 	}
 
 	void GetNewPath(){
+		if (reachDestination) return;
 
 		Debug.LogError ("New Path is Assigned ");
 		

@@ -87,9 +87,8 @@ public class HalfClothsMan : MonoBehaviour
 	void Update ()
 	{
 		if (findDestGate) {
-			// findNearestGate returns an index into the "Gates" array, so the gate name is built
-			// from index+1: index 0 gives "Gate01", index 8 gives "Gate09". This assumes both
-			// orderings agree.
+			// findNearestGate returns the gate's zero-based number, so the gate name is built
+			// from index+1: index 0 gives "Gate01", index 8 gives "Gate09".
 			nearestGate = findNearestGate ();
 			int gateNum = nearestGate + 1;
 			string gateTag = "Gate0" + gateNum; 
@@ -138,6 +137,7 @@ public class HalfClothsMan : MonoBehaviour
 	/// </summary>
 	void GetNewPath()
 	{
+		if (reachDestination) return;
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
@@ -179,7 +179,7 @@ public class HalfClothsMan : MonoBehaviour
 			}
 		}
 		
-		return finalGateNum;
+		return int.Parse(gos [finalGateNum].name.Substring(4)) - 1;
 	}
 	
 	void FindMyDest ()

@@ -78,8 +78,7 @@ public class ShoutingManMovement : MonoBehaviour {
 		{
 			nearestGate = findNearestGate ();
 			int nearestGateNumber = nearestGate +1;
-			// The name comes from the array position, e.g. index 2 gives Gate03, so tag search
-			// order must match gate numbering.
+			// The name comes from the gate's zero-based number, e.g. index 2 gives Gate03.
 			string nearestGateObj = "Gate0" + nearestGateNumber;
 			distFromNearestGate = Vector3.Distance (GameObject.Find(nearestGateObj).transform.position, this.gameObject.transform.position);
 			// myGateOpen opens the gates at most once per man, once he is under 25 units away.
@@ -107,7 +106,7 @@ public class ShoutingManMovement : MonoBehaviour {
 				nearestGateNumer = i;
 			}
 		}
-		return nearestGateNumer;
+		return int.Parse(gates[nearestGateNumer].name.Substring(4)) - 1;
 	}
 	void FindMyDest()
 	{

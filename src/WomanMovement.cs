@@ -118,6 +118,7 @@ public class WomanMovement : MonoBehaviour {
 	
 	void GetNewPath()
 	{
+			if(reachDestination) return;
 			Debug.LogError("New Path is Assigned " );
 			reachDestination = true;
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
@@ -142,9 +143,8 @@ public class WomanMovement : MonoBehaviour {
 	int findNearestGate()
 	{
 		GameObject[] gameobjects = GameObject.FindGameObjectsWithTag("Gates");
-    	// Holds a plain distance despite its name. The result is an index into
-    	// FindGameObjectsWithTag, whose order is not tied to gate names, and an empty result
-    	// throws.
+    	// Holds a plain distance despite its name. The result is the nearest gate's
+    	// number, read from its name, and an empty result throws.
     	float distanceSqr = Vector3.Distance(gameobjects[0].transform.position , gameObject.transform.position);
 		float distance;
 		int returnValue=0;
@@ -157,7 +157,7 @@ public class WomanMovement : MonoBehaviour {
      			returnValue =i;
         	}
     	}
-		return returnValue;
+		return int.Parse(gameobjects[returnValue].name.Substring(4)) - 1;
 	}
 	
 	void FindMyDest()

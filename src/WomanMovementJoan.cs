@@ -130,6 +130,7 @@ public class WomanMovementJoan : MonoBehaviour
 	}
 	void GetNewPath ()
 	{
+		if(reachDestination) return;
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
@@ -171,7 +172,7 @@ public class WomanMovementJoan : MonoBehaviour
 				nearestGate		 = i;
 			}
 		}
-		return nearestGate;
+		return int.Parse(gates[nearestGate].name.Substring(4)) - 1;
 	}
 	void FindMyDest()
 	{

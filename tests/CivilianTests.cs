@@ -52,6 +52,20 @@ public class CivilianTests : Play
 	}
 
 	[Fact]
+	public void TwoCiviliansMadeInTheSameSecondRunTheirOwnRoutes()
+	{
+		Level(1);
+		Place("Bull", away);
+		Transform[] routes = Find("Path").GetComponent<CivilianPathFinder>().numOfPaths;
+		Meet("Civilian", routes[1].position, 1);
+		GameObject second = Meet("Civilian", routes[0].position, 0);
+		Vector3 next = routes[0].GetChild(0).position;
+		float before = Vector3.Distance(second.transform.position, next);
+		Run(2);
+		Assert.True(Vector3.Distance(second.transform.position, next) < before - 10);
+	}
+
+	[Fact]
 	public void CiviliansRerouteNearTheBullAboveLevel3()
 	{
 		Level(3, seed: 2);
@@ -86,6 +100,24 @@ public class CivilianTests : Play
 		Place("Bull", civilian.transform.position + new Vector3(40, 0, 0));
 		Run(4);
 		Assert.True(Vector3.Distance(civilian.transform.position, fifth) > 30);
+	}
+
+	[Theory]
+	[InlineData("Civilian")] [InlineData("CivilianBlack")] [InlineData("CivilianBlue")] [InlineData("CivilianBrown")]
+	[InlineData("CivilianGreen")] [InlineData("CivilianWhite")] [InlineData("FootballerBlue")] [InlineData("FootballerRed")]
+	[InlineData("FootballerWhite")] [InlineData("HalfClothsMan")] [InlineData("Woman")] [InlineData("WomanJoan")]
+	[InlineData("MountainBiker")]
+	public void ACivilianHitRightAfterItsRerouteStaysDown(string prefab)
+	{
+		// Rerouted as the bull comes near, then hit: the second route, 1.5 s later, leaves the body be.
+		Level(4);
+		GameObject civilian = Meet(prefab, new Vector3(0, 0, 40));
+		Run(0.5f);
+		Place("Bull", civilian.transform.position);
+		Run(2.5f);
+		Vector3 down = civilian.transform.position;
+		Run(1.5f);
+		Assert.True(Vector3.Distance(down, civilian.transform.position) < 1);
 	}
 
 	[Fact]
