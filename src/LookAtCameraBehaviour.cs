@@ -8,10 +8,10 @@ public class LookAtCameraBehaviour : MonoBehaviour
 	
 	void Update() 
 	{
-		// Camera.current can be null outside rendering, so such frames are skipped.
-		if(Camera.current == null)
+		// Camera.main is null while no camera is tagged MainCamera, so such frames are skipped.
+		if(Camera.main == null)
 			return;
 		// Using our own height keeps the turn about the vertical axis only.
-		transform.LookAt(new Vector3(Camera.current.transform.position.x, transform.position.y, Camera.current.transform.position.z));
+		transform.LookAt(new Vector3(Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z));
 	}
 }

@@ -130,9 +130,7 @@ public class OpenGate : MonoBehaviour {
                         iTween.MoveTo(gateLeft.gameObject, finalPos, 0.8F);
                         finalPos = gateRight.transform.position;
                         finalPos.x += 5.0f;
-                        // The right half tweens in 0.08 seconds, not 0.8 like the left, so the two
-                        // halves move at different speeds.
-                        iTween.MoveTo(gateRight.gameObject, finalPos, 0.08F);
+                        iTween.MoveTo(gateRight.gameObject, finalPos, 0.8F);
                         openedGates.Enqueue(gateNum);
                         gateStatus[gateNum] = true;
                         Invoke("CloseMyGate", 4.0f);                       

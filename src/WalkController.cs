@@ -24,7 +24,7 @@ public class WalkController : MonoBehaviour {
 	void forwardAnimation(){
 		// Turns the object 180 degrees about its own up axis so the forward animation heads back
 		// the other way.
-		transform.rotation *= Quaternion.AngleAxis(180, transform.up);
+		transform.rotation *= Quaternion.AngleAxis(180, Vector3.up);
 		gameObject.GetComponent<Animator>().SetBool("isReverse",false);
 		Invoke("backAnimation", 2);
 	}

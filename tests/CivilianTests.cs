@@ -158,6 +158,8 @@ public class CivilianTests : Play
 		Assert.True(deer == null);
 
 		GameObject walker = Find("Walker"), elephant = Find("Elephant"), footballer = Find("Footballer");
+		// A model may carry a tilt; the walker turns about its own up all the same.
+		walker.transform.rotation = Quaternion.AngleAxis(20, new Vector3(1, 0, 0));
 		Vector3 heading = walker.transform.forward;
 		Assert.True(footballer.GetComponent<Animator>().GetBool("IsIdle"));
 		Assert.True(walker.GetComponent<Animator>().GetBool("isReverse"));

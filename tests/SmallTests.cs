@@ -34,7 +34,7 @@ public class SmallTests : Play
 		Assert.Equal(0.98f, Find("LevelText").renderer.material.color.a, 3);
 		Vector3 toBull = (Bull.transform.position - Find("Statue").transform.position).normalized;
 		Assert.Equal(1, Vector3.Dot(toBull, Find("Statue").transform.forward), 3);
-		Vector3 toCamera = Camera.current.transform.position - Find("Billboard").transform.position;
+		Vector3 toCamera = Camera.main.transform.position - Find("Billboard").transform.position;
 		toCamera.y = 0;
 		Assert.Equal(1, Vector3.Dot(toCamera.normalized, Find("Billboard").transform.forward), 3);
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 			Time.frame = 0;
 			Time.now = 0;
 			Input.Clear();
-			Camera.current = null;
 			Application.platform = Application.hostPlatform;
 			PlayerPrefs.Reload();
 			ExceptionCount = 0;
@@ -59,7 +58,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>One frame: Start, FixedUpdate, the physics step, Update, Invokes and coroutines,
-		/// LateUpdate, rendering, end-of-frame coroutines, then the due Destroys.</summary>
+		/// LateUpdate, end-of-frame coroutines, then the due Destroys.</summary>
 		public static void Step()
 		{
 			Time.frame++;
@@ -73,7 +72,6 @@ namespace UnityEngine
 			Scene.RunInvokes();
 			Scene.RunCoroutines(false);
 			Scene.Broadcast("LateUpdate");
-			Camera.Render();
 			Scene.RunCoroutines(true);
 			Scene.RunDestroys();
 			Input.EndFrame();

@@ -181,16 +181,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The camera that rendered the last frame; null before the first.</summary>
-		public static Camera current { get; internal set; }
-
-		internal static void Render()
-		{
-			current = null;
-			foreach (GameObject go in Scene.objects)
-				if (go.activeInHierarchy && go.camera != null && go.camera.enabled) current = go.camera;
-		}
-
 		/// <summary>Orthographic projection: the camera's view, orthographicSize high each way from
 		/// its centre, fills its rect of the screen.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
