@@ -65,6 +65,11 @@ public class CivilianTests : Play
 		Assert.True(Vector3.Distance(second.transform.position, next) < before - 10);
 	}
 
+	/// <summary>The prefabs whose movement scripts reroute near the bull.</summary>
+	public static readonly TheoryData<string> Rerouting = new TheoryData<string> { "Civilian", "CivilianBlack", "CivilianBlue",
+		"CivilianBrown", "CivilianGreen", "CivilianWhite", "FootballerBlue", "FootballerRed", "FootballerWhite", "HalfClothsMan",
+		"Woman", "WomanJoan", "MountainBiker" };
+
 	[Fact]
 	public void CiviliansRerouteNearTheBullAboveLevel3()
 	{
@@ -80,10 +85,7 @@ public class CivilianTests : Play
 	}
 
 	[Theory]
-	[InlineData("Civilian")] [InlineData("CivilianBlack")] [InlineData("CivilianBlue")] [InlineData("CivilianBrown")]
-	[InlineData("CivilianGreen")] [InlineData("CivilianWhite")] [InlineData("FootballerBlue")] [InlineData("FootballerRed")]
-	[InlineData("FootballerWhite")] [InlineData("HalfClothsMan")] [InlineData("Woman")] [InlineData("WomanJoan")]
-	[InlineData("MountainBiker")]
+	[MemberData(nameof(Rerouting))]
 	public void ACivilianSentOntoAShorterRouteRunsItFromItsFirstPoint(string prefab)
 	{
 		// Route 3 has 6 points; past its fifth, the civilian meets the bull when every route is the
@@ -103,10 +105,7 @@ public class CivilianTests : Play
 	}
 
 	[Theory]
-	[InlineData("Civilian")] [InlineData("CivilianBlack")] [InlineData("CivilianBlue")] [InlineData("CivilianBrown")]
-	[InlineData("CivilianGreen")] [InlineData("CivilianWhite")] [InlineData("FootballerBlue")] [InlineData("FootballerRed")]
-	[InlineData("FootballerWhite")] [InlineData("HalfClothsMan")] [InlineData("Woman")] [InlineData("WomanJoan")]
-	[InlineData("MountainBiker")]
+	[MemberData(nameof(Rerouting))]
 	public void ACivilianHitRightAfterItsRerouteStaysDown(string prefab)
 	{
 		// Rerouted as the bull comes near, then hit: the second route, 1.5 s later, leaves the body be.
