@@ -37,7 +37,7 @@ public class BikerMovement : MonoBehaviour {
 	}
 	/// <summary>
 	/// Awake runs before Start, so the waypoint list is filled before LateUpdate first reads it in
-	/// MoveJetSki.
+	/// MoveAlongPath.
 	/// </summary>
 	void Awake(){
 	
@@ -63,7 +63,7 @@ public class BikerMovement : MonoBehaviour {
 				GetComponent<Animator>().SetBool("IsComplete",false);
 				GetComponent<Animator>().SetBool("IsDeath",false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 		}
 	}
 
@@ -173,8 +173,8 @@ public class BikerMovement : MonoBehaviour {
 		findDestGate = true;
 	}
 
-	// move the jetksi
-	void MoveJetSki(){
+	// move the biker along its waypoints
+	void MoveAlongPath(){
 		Transform targetTransform = transformArray[currentWaypoint];
 		Vector3 dir = transform.InverseTransformPoint(new Vector3(targetTransform.position.x, transform.position.y, targetTransform.position.z));
 		rigidbody.AddRelativeForce (Vector3.forward * force);
@@ -186,7 +186,7 @@ public class BikerMovement : MonoBehaviour {
 		if(distance<10.0f){
 			currentWaypoint++; // change the waypoint
 
-			// Setting reachDestination stops LateUpdate from calling MoveJetSki, so the index is
+			// Setting reachDestination stops LateUpdate from calling MoveAlongPath, so the index is
 			// not read past the end and CivilianEscape rises once per route.
 			if(currentWaypoint == transformArray.Count){ // reached the last destination
 				if(!GetComponent<Animator>().GetBool("IsComplete")){

@@ -74,7 +74,7 @@ public class CivilianMovement : MonoBehaviour {
 				GetComponent<Animator>().SetBool("IsTired",false);
 				GetComponent<Animator>().SetBool("IsDeath",false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 			
 		}
 		
@@ -229,8 +229,8 @@ public class CivilianMovement : MonoBehaviour {
 		findDestGate=true;
 	}
 	
-	/*This function makes the BOOT to move towards the next waypoints and also changes the rotation of the BOOT*/
-	void MoveJetSki()
+	/*This function moves the civilian towards the next waypoint and turns it to face that waypoint*/
+	void MoveAlongPath()
 	{
 		// currentWaypoint must be below transformArray.Count. Reaching the end sets
 		// reachDestination, which stops further calls.
@@ -276,7 +276,7 @@ public class CivilianMovement : MonoBehaviour {
 				reachDestination=true;
 				
 				// The escape counter is raised once per civilian, because reachDestination stops
-				// MoveJetSki from being called again.
+				// MoveAlongPath from being called again.
 				Constants.CivilianEscape++;
 			}
 		}

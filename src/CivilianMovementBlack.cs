@@ -66,7 +66,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 					GetComponent<Animator>().SetBool("IsTired",false);
 					GetComponent<Animator>().SetBool("IsDeath",false);
 				}
-				MoveJetSki();
+				MoveAlongPath();
 				
 			}
 			
@@ -299,8 +299,8 @@ public class CivilianMovementBlack : MonoBehaviour {
 			findDestGate=true;
 		}
 		
-		/*This function makes the BOOT to move towards the next waypoints and also changes the rotation of the BOOT*/
-		void MoveJetSki()
+		/*This function moves the civilian towards the next waypoint and turns it to face that waypoint*/
+		void MoveAlongPath()
 		{
 			Transform waypoint=transformArray[currentWaypoint];
 			// The waypoint is flattened to this object's height, so relPos.x is only the sideways

@@ -69,7 +69,7 @@ public class CivilianMovementBlue : MonoBehaviour
 				GetComponent<Animator>().SetBool("IsTired", false);
 				GetComponent<Animator>().SetBool("IsDeath", false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 		}
 	}
 	
@@ -188,13 +188,13 @@ public class CivilianMovementBlue : MonoBehaviour
 	}
 	
 	//moves the civilian from waypoint to waypoint along its path.
-	private void MoveJetSki()
+	private void MoveAlongPath()
 	{  
 		Transform myTransform = transformArray[currentWaypoint];
 		Vector3 dir = this.transform.InverseTransformPoint( new Vector3( myTransform.position.x, this.transform.position.y, myTransform.position.z ) );
 		
-		rigidbody.AddRelativeForce(Vector3.forward * Constants.civilianSpeed); // move the ske forward 
-		this.transform.LookAt(transformArray[currentWaypoint].transform); // ske rotate towards where it is going
+		rigidbody.AddRelativeForce(Vector3.forward * Constants.civilianSpeed); // move the civilian forward
+		this.transform.LookAt(transformArray[currentWaypoint].transform); // turn towards where it is going
 		Quaternion targetRotation = Quaternion.LookRotation(transformArray[currentWaypoint].transform.position - transform.position);
 		
 		float distToWayPoint = Vector3.Distance(transformArray[currentWaypoint].transform.position, gameObject.transform.position);

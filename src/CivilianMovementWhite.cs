@@ -69,7 +69,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 				GetComponent<Animator>().SetBool("IsTired",false);
 				GetComponent<Animator>().SetBool("IsDeath",false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 		}
 	}
 
@@ -199,7 +199,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 	}
 	#endregion
 
-	void MoveJetSki()
+	void MoveAlongPath()
 	{
 		Transform targetPoint = transformArray[currentWaypoint];
 
@@ -236,7 +236,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 				GetComponent<Animator>().SetBool("IsDeath",false);
 				Destroy(gameObject,1.5f);
 				}
-				// Counted once, because reachDestination stops further calls to MoveJetSki.
+				// Counted once, because reachDestination stops further calls to MoveAlongPath.
 				Constants.CivilianEscape++;
 				reachDestination = true;
 			}

@@ -65,7 +65,7 @@ public class Footballer01Movement : MonoBehaviour {
 				GetComponent<Animator>().SetBool("IsTired",false);
 				GetComponent<Animator>().SetBool("IsDeath",false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 		}
 	}
 	
@@ -135,7 +135,7 @@ public class Footballer01Movement : MonoBehaviour {
 	}
 	#endregion
 	
-	void MoveJetSki()
+	void MoveAlongPath()
 	{
 		Transform targetPoint = transformArray[currentWaypoint];
 		

@@ -69,7 +69,7 @@ public class FootballerBlue : MonoBehaviour {
 				gameObject.GetComponent<Animator>().SetBool("IsDeath" , false);
 			}
 
-			MoveJetSki ();
+			MoveAlongPath ();
 
 
 		}
@@ -181,7 +181,7 @@ public class FootballerBlue : MonoBehaviour {
 	
 	}
 
-	void MoveJetSki(){
+	void MoveAlongPath(){
 
 		Transform wp = transformArray[currentWaypoint];
 		Vector3 targetPoint = transform.InverseTransformPoint(new Vector3(wp.position.x,transform.position.y,wp.position.z));
@@ -213,7 +213,7 @@ public class FootballerBlue : MonoBehaviour {
 					Destroy(gameObject , 1.5f);
 					
 				}
-				// Counted once per footballer, since reachDestination stops further MoveJetSki
+				// Counted once per footballer, since reachDestination stops further MoveAlongPath
 				// calls.
 				Constants.CivilianEscape++;
 				reachDestination = true;

@@ -67,7 +67,7 @@ public class FootballerRed : MonoBehaviour {
 				gameObject.GetComponent<Animator>().SetBool("IsDeath" , false);
 			}
 			
-			MoveJetSki ();
+			MoveAlongPath ();
 			
 			
 		}
@@ -176,7 +176,7 @@ public class FootballerRed : MonoBehaviour {
 		
 	}
 	
-	void MoveJetSki(){
+	void MoveAlongPath(){
 		
 		Transform wp = transformArray[currentWaypoint];
 		Vector3 targetPoint = transform.InverseTransformPoint(new Vector3(wp.position.x,transform.position.y,wp.position.z));
@@ -209,7 +209,7 @@ public class FootballerRed : MonoBehaviour {
 					
 				}
 				// Incremented once, because reachDestination stops LateUpdate from calling
-				// MoveJetSki again.
+				// MoveAlongPath again.
 				Constants.CivilianEscape++;
 				reachDestination = true;
 			}

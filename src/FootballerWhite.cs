@@ -44,7 +44,7 @@ public class FootballerWhite : MonoBehaviour {
 		
 		List<Transform> Path = new List<Transform> ();
 		// Loading the route in Awake means waypoints exist before the first LateUpdate calls
-		// MoveJetSki.
+		// MoveAlongPath.
 		Path = PathFinder.getPath (Constants.currentGate);
 		
 		for (int i = 0; i < Path.Count; i++) {
@@ -67,7 +67,7 @@ public class FootballerWhite : MonoBehaviour {
 				gameObject.GetComponent<Animator>().SetBool("IsDeath" , false);
 			}
 			
-			MoveJetSki ();
+			MoveAlongPath ();
 			
 			
 		}
@@ -174,7 +174,7 @@ public class FootballerWhite : MonoBehaviour {
 
 	}
 	
-	void MoveJetSki(){
+	void MoveAlongPath(){
 		
 		Transform wp = transformArray[currentWaypoint];
 		Vector3 targetPoint = transform.InverseTransformPoint(new Vector3(wp.position.x,transform.position.y,wp.position.z));

@@ -65,7 +65,7 @@ public class HalfClothsMan : MonoBehaviour
 				GetComponent<Animator>().SetBool ("IsTired", false);
 				GetComponent<Animator>().SetBool ("IsDeath", false);
 			}
-			MoveJetSki ();
+			MoveAlongPath ();
 		}
 		
 	}
@@ -133,7 +133,7 @@ public class HalfClothsMan : MonoBehaviour
 
 	/// <summary>
 	/// Replaces the route with one to a random gate. reachDestination is held true while the list
-	/// is empty so MoveJetSki cannot index into it.
+	/// is empty so MoveAlongPath cannot index into it.
 	/// </summary>
 	void GetNewPath()
 	{
@@ -191,7 +191,7 @@ public class HalfClothsMan : MonoBehaviour
 	/// Pushes the body forward along its own axis and turns it to face the current waypoint; a
 	/// waypoint counts as reached within 10 units.
 	/// </summary>
-	private void MoveJetSki ()
+	private void MoveAlongPath ()
 	{
 		Transform tempTransform = transformArray [currentWaypoint];
 		Vector3 relativeWaypointPosition = transform.InverseTransformPoint (new Vector3 (tempTransform.position.x, transform.position.y,

@@ -53,7 +53,7 @@ public class ShoutingManMovement : MonoBehaviour {
 				this.GetComponent<Animator>().SetBool("IsTired",false);
 				this.GetComponent<Animator>().SetBool("IsDeath",false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 		}
 	}
 
@@ -113,7 +113,7 @@ public class ShoutingManMovement : MonoBehaviour {
 		findDestGate = true;
 	}
 	// moves the man along the waypoints
-	void MoveJetSki() 
+	void MoveAlongPath() 
 	{
 		Transform currentTile = transformArray[currentWaypoint];
 		Vector3 dir = transform.InverseTransformPoint(new Vector3(currentTile.position.x,transform.position.y,currentTile.position.z));

@@ -54,7 +54,7 @@ public class WomanMovement : MonoBehaviour {
 				GetComponent<Animator>().SetBool("IsTired", false);
 				GetComponent<Animator>().SetBool("IsDeath", false);
 			}	
-			MoveJetSki ();
+			MoveAlongPath ();
         }
     }
 	
@@ -165,7 +165,7 @@ public class WomanMovement : MonoBehaviour {
 		findDestGate = true;	
 	}
 	
-  private void MoveJetSki (){
+  private void MoveAlongPath (){
 	 
 	 Transform currentWays = transformArray[currentWaypoint];	 
 	 Vector3 relativeWayPoint = transform.InverseTransformPoint(new Vector3(currentWays.position.x , transform.position.y , currentWays.position.z)); 		

@@ -61,7 +61,7 @@ public class WomanMovementJoan : MonoBehaviour
 				GetComponent<Animator>().SetBool("IsTired",false);
 				GetComponent<Animator>().SetBool("IsDeath",false);
 			}
-			MoveJetSki();
+			MoveAlongPath();
 		}
 	}
 	
@@ -178,7 +178,7 @@ public class WomanMovementJoan : MonoBehaviour
 	{
 		findDestGate	 		 = true;
 	}
-	void MoveJetSki()
+	void MoveAlongPath()
 	{
 		Transform target 		 = transformArray[currentWaypoint];
 		// The target is taken at the civilian's own height, so steering ignores vertical offset.
