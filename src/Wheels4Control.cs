@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dict = System.Collections.Generic.Dictionary<string, string>;
 
 public class Wheels4Control : MonoBehaviour
 {
@@ -21,7 +20,7 @@ public class Wheels4Control : MonoBehaviour
     bool isLevelFailOrComplete = false;
     
     public Transform[] bloodSplatPos;
-    GameObject bloodSlats, bloodCrush;
+    GameObject bloodSplat, bloodCrush;
     int rotationAngle = 40;
     bool isAttacked = false, isSurprised = false, isRun = false;
     GameObject attackedAnimal;
@@ -78,7 +77,7 @@ public class Wheels4Control : MonoBehaviour
         this.rigidbody.centerOfMass = new Vector3(0, -2, 0);
 			isLevelFinished = false;
 
-        bloodSlats = (GameObject)Resources.Load("BloodSplat");
+        bloodSplat = (GameObject)Resources.Load("BloodSplat");
         bloodCrush = (GameObject)Resources.Load("BloodCrush");
         emptyBody = GameObject.Find("EmptyBody");
 
@@ -196,7 +195,7 @@ public class Wheels4Control : MonoBehaviour
             if (rotate < 500)
             {
                 rotate += (rotationAngle * Time.deltaTime);
-                emptyBody.transform.Rotate(new Vector3(Vector3.down.x * Time.deltaTime * (float)rotationAngle, Vector3.down.y * Time.deltaTime * (float)rotationAngle, Vector3.down.z * Time.deltaTime * (float)rotationAngle));
+                emptyBody.transform.Rotate(new Vector3(Vector3.down.x * Time.deltaTime * rotationAngle, Vector3.down.y * Time.deltaTime * rotationAngle, Vector3.down.z * Time.deltaTime * rotationAngle));
             }
             else
             {
@@ -510,7 +509,7 @@ public class Wheels4Control : MonoBehaviour
             // surprised() blocks PlayerMovement for 1.5 s. It does this only the first time; a hit
             // during that window does not extend the lock.
             surprised();
-            fishBleeed();
+            playerBleed();
             HudMenuListener healthBar = GameObject.FindGameObjectWithTag("HealthBar").GetComponent<HudMenuListener>();
             // A bullet or axe hit sets health to 3 whenever more than 1 bar remains, even if the
             // bar is already lower than 3. At 1 or fewer bars the run ends.
@@ -577,7 +576,7 @@ public class Wheels4Control : MonoBehaviour
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MOWSOUND, GameManager.GameState.CAMERAROTATION);
         rotationAngle = 30; 
         this.gameObject.rigidbody.isKinematic = true;
-        base.Invoke("GameOver", 1);
+        Invoke("GameOver", 1);
     }
 
     /// <summary>
@@ -586,7 +585,7 @@ public class Wheels4Control : MonoBehaviour
     /// </summary>
     public void GameLevelComplete() //Callout from Boundary collider
     {
-        base.Invoke("LevelComplete", 1.6f);
+        Invoke("LevelComplete", 1.6f);
     }
 
     public void GameLevelFail()
@@ -748,8 +747,8 @@ public class Wheels4Control : MonoBehaviour
                     animator.SetBool("IsHit", false);
                     animator.SetBool("IsRightTurn", false);
                     animator.SetBool("IsLeftTurn", false);
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
                 else if (joyStick.position.y >= 0.15)
                 {
@@ -789,19 +788,19 @@ public class Wheels4Control : MonoBehaviour
                     animator.SetBool("IsWalkRight", false);
                     animator.SetBool("IsWalkLeft", false);
                     isPreviousStateRun = true;
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
                 else if (joyStick.position.y < -0.1 && joyStick.position.y > -0.25)
                 {
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
                 else if (joyStick.position.y < -0.25)
                 {
                     isPreviousStateRun = true;
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
             }
             else if (UserPrefs.accelerometerFactor == 1 && !Constants.isWhip)
@@ -849,7 +848,7 @@ public class Wheels4Control : MonoBehaviour
                     }
                     animator.SetBool("IsIdle", false);
                     // Turn clips use the raw sideways tilt with a 0.06 dead zone. The actual yaw
-                    // is applied in wolfTurn with a 0.05 dead zone.
+                    // is applied in playerTurn with a 0.05 dead zone.
                     if (Input.acceleration.x > 0.06f && !rightturn)
                     {
                         animator.SetBool("IsWalkRight", true);
@@ -873,8 +872,8 @@ public class Wheels4Control : MonoBehaviour
                     animator.SetBool("IsHit", false);
                     animator.SetBool("IsRightTurn", false);
                     animator.SetBool("IsLeftTurn", false);
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
                 else if (calculatedSpeed > 0.2)
                 {
@@ -909,13 +908,13 @@ public class Wheels4Control : MonoBehaviour
                     animator.SetBool("IsWalkRight", false);
                     animator.SetBool("IsWalkLeft", false);
                     isPreviousStateRun = true;
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
                 else if (calculatedSpeed < -0.02)
                 {
-                    wolfTransLate();
-                    wolfTurn();
+                    playerTranslate();
+                    playerTurn();
                 }
             }
             else if (Constants.isWhip)
@@ -935,7 +934,7 @@ public class Wheels4Control : MonoBehaviour
                 animator.SetBool("IsWalkBack", false);
                 animator.SetBool("IsAttackOnPress", false);
                 whipMovement();
-                wolfTurn();
+                playerTurn();
             }
         }
         else if (!isAttacked)
@@ -958,7 +957,7 @@ public class Wheels4Control : MonoBehaviour
                 animator.SetBool("IsRightTurn", false);
                 animator.SetBool("IsWalkBack", false);
                 animator.SetBool("IsAttackOnPress", false);
-                wolfTransLate();
+                playerTranslate();
             }
             else if (vertical > 0.1f && !Constants.isWhip)
             {
@@ -976,7 +975,7 @@ public class Wheels4Control : MonoBehaviour
                 animator.SetBool("IsWalkBack", false);
                 animator.SetBool("IsAttackOnPress", false);
                 isPreviousStateRun = true;
-                wolfTransLate();
+                playerTranslate();
             }
             else if (vertical < -0.1f && !Constants.isWhip)
             {
@@ -995,7 +994,7 @@ public class Wheels4Control : MonoBehaviour
                 animator.SetBool("IsRunFast", false);
                 animator.SetBool("IsAttackOnPress", false);
                 isPreviousStateRun = true;
-                wolfTransLate();
+                playerTranslate();
             }
             else if (!Constants.isWhip)
             {
@@ -1030,7 +1029,7 @@ public class Wheels4Control : MonoBehaviour
                 // The joystick is only looked up in joystick mode; the keyboard axes steer below.
                 if (joyStick != null && joyStick.isJoyStickAlive)
                 {
-                    wolfTurn();
+                    playerTurn();
                 }
             }
 
@@ -1112,7 +1111,7 @@ public class Wheels4Control : MonoBehaviour
         this.gameObject.GetComponent<Animator>().SetBool("IsRun", false);
     }
 
-    void wolfTransLate()
+    void playerTranslate()
     {
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
         {
@@ -1196,7 +1195,7 @@ public class Wheels4Control : MonoBehaviour
 
                     // Backing up by tilt scales by 7. For example, calculatedSpeed -0.1 moves 0.7
                     // units per second backwards.
-                    Vector3 move = (new Vector3(0, 0, (calculatedSpeed) * 1 * 7 * 1)) * Time.deltaTime;
+                    Vector3 move = (new Vector3(0, 0, calculatedSpeed * 7)) * Time.deltaTime;
                     transform.Translate(move);
                 }
             }
@@ -1226,7 +1225,7 @@ public class Wheels4Control : MonoBehaviour
             }
         }
     }
-    void wolfTurn()
+    void playerTurn()
     {
         // The stick turns at x * 50 degrees per second outside a 0.06 dead zone. In any other
         // state the device tilt is used, with a 0.05 dead zone.
@@ -1400,7 +1399,7 @@ public class Wheels4Control : MonoBehaviour
             this.gameObject.GetComponent<Animator>().SetBool("IsWalkRight", false);
             this.gameObject.GetComponent<Animator>().SetBool("IsWalkLeft", false);
 
-            base.Invoke("resetAttack", 0.5f);
+            Invoke("resetAttack", 0.5f);
         }
     }
 
@@ -1432,8 +1431,7 @@ public class Wheels4Control : MonoBehaviour
 
     void ApplyForce()
     {
-        Vector3 jump = Vector3.zero;
-        jump = new Vector3(0, 10.75f, 5.5f);
+        Vector3 jump = new Vector3(0, 10.75f, 5.5f);
         rigidbody.AddRelativeForce(jump, ForceMode.VelocityChange);
 
         Debug.LogError(" constant force apply jump=" + this.gameObject.GetComponent<ConstantForce>().force);
@@ -1443,11 +1441,11 @@ public class Wheels4Control : MonoBehaviour
 
     }
 
-    void fishBleeed()
+    void playerBleed()
     {
         // Random.Range with int bounds excludes 3, so this picks index 0, 1 or 2. bloodSplatPos
         // must hold at least three entries.
-        Instantiate(bloodSlats, bloodSplatPos[UnityEngine.Random.Range(0, 3)].position, Quaternion.identity);
+        Instantiate(bloodSplat, bloodSplatPos[UnityEngine.Random.Range(0, 3)].position, Quaternion.identity);
     }
 
     void JumpWaterSplashBleeed()
