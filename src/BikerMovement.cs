@@ -42,9 +42,8 @@ public class BikerMovement : MonoBehaviour {
 	void Awake(){
 	
 		CivilianPathFinder pathFinderScript= GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-		List<Transform> arrayList = new List<Transform>(); 
 
-		arrayList=pathFinderScript.getPath (Constants.currentGate); // get the path from the gate in which you are
+		List<Transform> arrayList=pathFinderScript.getPath (Constants.currentGate); // get the path from the gate in which you are
 		for (int i = 0; i < arrayList.Count; i++) {
 
 			transformArray.Add (arrayList[i].transform);
@@ -103,11 +102,10 @@ public class BikerMovement : MonoBehaviour {
 			Debug.LogError("EM changing path");
 			reachDestination = true;
 			CivilianPathFinder pathFinderScript= GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-			List<Transform> arrayList = new List<Transform>(); 
 			// Integer Random.Range excludes the upper bound, so gateNo is 0 to 8.
 			int gateNo=Random.Range(0,9);
 			
-			arrayList=pathFinderScript.getPath(gateNo); // get the Transform
+			List<Transform> arrayList=pathFinderScript.getPath(gateNo); // get the Transform
 			transformArray.Clear();  // clear the earlier waypoints to get the new ones
 			currentWaypoint = 0;
 			for(int i=0;i<arrayList.Count;i++){
@@ -127,10 +125,9 @@ public class BikerMovement : MonoBehaviour {
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder pathFinderScript= GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-		List<Transform> arrayList = new List<Transform>(); 
 		int gateNo=Random.Range(0,9);
 		
-		arrayList=pathFinderScript.getPath(gateNo);
+		List<Transform> arrayList=pathFinderScript.getPath(gateNo);
 		transformArray.Clear();
 		currentWaypoint = 0;
 		for(int i=0;i<arrayList.Count;i++){
@@ -145,8 +142,7 @@ public class BikerMovement : MonoBehaviour {
 	float CalculateDistance(){
 
 		// Needs an object tagged Player; searched on every Update.
-		float dist=Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, this.gameObject.transform.position);	
-		return dist;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, this.gameObject.transform.position);
 
 	}
 	//find nearest distance
@@ -175,12 +171,9 @@ public class BikerMovement : MonoBehaviour {
 
 	// move the biker along its waypoints
 	void MoveAlongPath(){
-		Transform targetTransform = transformArray[currentWaypoint];
-		Vector3 dir = transform.InverseTransformPoint(new Vector3(targetTransform.position.x, transform.position.y, targetTransform.position.z));
 		rigidbody.AddRelativeForce (Vector3.forward * force);
 		transform.LookAt (transformArray [currentWaypoint].transform);
 
-		Quaternion targetRotation = Quaternion.LookRotation (transformArray [currentWaypoint].transform.position - transform.position);
 		float distance = Vector3.Distance(transformArray[currentWaypoint].transform.position,this.gameObject.transform.position);
 		// Within 10 units the waypoint counts as reached.
 		if(distance<10.0f){

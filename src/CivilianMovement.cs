@@ -42,11 +42,10 @@ public class CivilianMovement : MonoBehaviour {
 		// Awake runs before any Start, so the waypoint list is filled before LateUpdate first
 		// reads it. A scene without an object tagged "Path" throws here.
 		CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 
 		// The route is picked by the shared Constants.currentGate, so every civilian spawned while
 		// that value stays the same follows the same path.
-		path=findPath.getPath(Constants.currentGate);
+		System.Collections.Generic.List<Transform> path=findPath.getPath(Constants.currentGate);
 
 		
 		for(int i=0;i<path.Count;i++)
@@ -137,11 +136,10 @@ public class CivilianMovement : MonoBehaviour {
 				
 				CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 				
-				System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 				
 				// The int overload of Random.Range excludes the top value, so pathNum is 0 to 8.
 				int pathNum=Random.Range(0,9);
-				path=findPath.getPath(pathNum);
+				System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 				
 				transformArray.Clear();
 				currentWaypoint = 0;
@@ -171,10 +169,9 @@ public class CivilianMovement : MonoBehaviour {
 
 		CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
-		System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 		
 		int pathNum=Random.Range(0,9);
-		path=findPath.getPath(pathNum);
+		System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 
 		transformArray.Clear();
 		currentWaypoint = 0;
@@ -190,8 +187,7 @@ public class CivilianMovement : MonoBehaviour {
 	
 	float CalculateDistance()
 	{
-		float distance =Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
-		return distance;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
 	}
 
 	int findNearestGate()
@@ -235,13 +231,11 @@ public class CivilianMovement : MonoBehaviour {
 		// currentWaypoint must be below transformArray.Count. Reaching the end sets
 		// reachDestination, which stops further calls.
 		Transform waypoint=transformArray[currentWaypoint];
-		Vector3 relPos=transform.InverseTransformPoint(new Vector3(waypoint.position.x,transform.position.y,waypoint.position.z));
 	 
 		rigidbody.AddRelativeForce(Vector3.forward*Constants.civilianSpeed);
 		
 		transform.LookAt(transformArray[currentWaypoint].transform);
 		
-		Quaternion rotation=Quaternion.LookRotation(transformArray[currentWaypoint].transform.position-transform.position);
 		
 		float dist=Vector3.Distance(transformArray[currentWaypoint].transform.position,gameObject.transform.position);
 		

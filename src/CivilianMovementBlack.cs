@@ -37,9 +37,8 @@ public class CivilianMovementBlack : MonoBehaviour {
 			// A scene without an object tagged "Path" throws here. Every civilian spawned under
 			// the same Constants.currentGate gets the same route.
 			CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-			System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 			
-			path=findPath.getPath(Constants.currentGate);
+			System.Collections.Generic.List<Transform> path=findPath.getPath(Constants.currentGate);
 			
 			
 			for(int i=0;i<path.Count;i++)
@@ -126,11 +125,10 @@ public class CivilianMovementBlack : MonoBehaviour {
 					
 					CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 					
-					System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 					
 					// The pick is 0 to 8, because the upper bound is exclusive.
 					int pathNum=Random.Range(0,9);
-					path=findPath.getPath(pathNum);
+					System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 					
 					transformArray.Clear();
 					currentWaypoint = 0;
@@ -158,10 +156,9 @@ public class CivilianMovementBlack : MonoBehaviour {
 			
 			CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 			
-			System.Collections.Generic.List<Transform> path=new System.Collections.Generic.List<Transform>();
 			
 			int pathNum=Random.Range(0,9);
-			path=findPath.getPath(pathNum);
+			System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 			
 			transformArray.Clear();
 			currentWaypoint = 0;
@@ -177,8 +174,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 		
 		float CalculateDistance()
 		{
-			float distance =Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
-			return distance;
+			return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
 		}
 		
 		int findNearestGate()
@@ -316,7 +312,6 @@ public class CivilianMovementBlack : MonoBehaviour {
 			
 			transform.LookAt(transformArray[currentWaypoint].transform);
 			
-			Quaternion rotation=Quaternion.LookRotation(transformArray[currentWaypoint].transform.position-transform.position);
 			
 			float dist=Vector3.Distance(transformArray[currentWaypoint].transform.position,gameObject.transform.position);
 			

@@ -42,10 +42,9 @@ public class CivilianMovementBrown : MonoBehaviour
 	}
 	void Awake(){
 		CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();	
-		List<Transform> list=new List<Transform>();
 		// The starting path is chosen by the shared Constants.currentGate, so every civilian
 		// spawned while it holds one value follows the same route.
-		list=pathScript.getPath(Constants.currentGate);
+		List<Transform> list=pathScript.getPath(Constants.currentGate);
 		
 		for(int i=0; i<list.Count; i++)
 		{
@@ -119,9 +118,8 @@ public class CivilianMovementBrown : MonoBehaviour
 				Debug.LogError("EM changing path");
 				reachDestination = true;	
 				CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();				
-				List<Transform> list=new List<Transform>();
 				int val=UnityEngine.Random.Range(0,9);
-				list=pathScript.getPath(val);
+				List<Transform> list=pathScript.getPath(val);
 				transformArray.Clear();
 				currentWaypoint = 0;
 				for(int i=0; i<list.Count; i++)
@@ -141,9 +139,8 @@ public class CivilianMovementBrown : MonoBehaviour
 		reachDestination = true;
 		
 		CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();				
-		List<Transform> list=new List<Transform>();
 		int val=UnityEngine.Random.Range(0,9);
-		list=pathScript.getPath(val);
+		List<Transform> list=pathScript.getPath(val);
 		transformArray.Clear();
 		currentWaypoint = 0;
 		for(int i=0; i<list.Count; i++)
@@ -158,8 +155,7 @@ public class CivilianMovementBrown : MonoBehaviour
 	
 	private float CalculateDistance()
 	{
-		float distanceToReturn = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, gameObject.transform.position);;
-		return distanceToReturn;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, gameObject.transform.position);
 	}
 	
 	private int findNearestGate()
@@ -190,12 +186,9 @@ public class CivilianMovementBrown : MonoBehaviour
 	//moves the civilian from waypoint to waypoint along its path.
 	private void MoveAlongPath()
 	{  
-		Transform myTransform = transformArray[currentWaypoint];
-		Vector3 dir = this.transform.InverseTransformPoint( new Vector3( myTransform.position.x, this.transform.position.y, myTransform.position.z ) );
 		
 		rigidbody.AddRelativeForce(Vector3.forward * Constants.civilianSpeed); // move the civilian forward
 		this.transform.LookAt(transformArray[currentWaypoint].transform); // turn towards where it is going
-		Quaternion targetRotation = Quaternion.LookRotation(transformArray[currentWaypoint].transform.position - transform.position);
 		
 		float distToWayPoint = Vector3.Distance(transformArray[currentWaypoint].transform.position, gameObject.transform.position);
 		

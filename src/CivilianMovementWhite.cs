@@ -41,9 +41,8 @@ public class CivilianMovementWhite : MonoBehaviour {
 		// Awake runs inside Instantiate, so Constants.currentGate still holds the gate this
 		// civilian was spawned at.
 		CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> tempArray = new List<Transform>();
 
-		tempArray = civilianPathFinder.getPath(Constants.currentGate);
+		List<Transform> tempArray = civilianPathFinder.getPath(Constants.currentGate);
 
 		// The path finder hands out a shared list that it clears one second later, so its entries
 		// are copied here.
@@ -119,12 +118,11 @@ public class CivilianMovementWhite : MonoBehaviour {
 			Debug.LogError("EM changing path");
 			reachDestination = true;
 			CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-			List<Transform> tempArray = new List<Transform>();
 			
 			// The integer range excludes the upper bound, giving 0 to 8 for the nine paths.
 			int rand = UnityEngine.Random.Range(0, 9);
 			
-			tempArray = civilianPathFinder.getPath(rand);
+			List<Transform> tempArray = civilianPathFinder.getPath(rand);
 			
 			transformArray.Clear();	//empty the array
 			currentWaypoint = 0;
@@ -148,11 +146,10 @@ public class CivilianMovementWhite : MonoBehaviour {
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> tempArray = new List<Transform>();
 		
 		int rand = UnityEngine.Random.Range(0, 9);
 		
-		tempArray = civilianPathFinder.getPath(rand);
+		List<Transform> tempArray = civilianPathFinder.getPath(rand);
 		
 		transformArray.Clear();	//empty the array
 		currentWaypoint = 0;
@@ -167,9 +164,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 	//calculate the distance between civilian and player
 	float CalculateDistance()
 	{
-		float distance;
-		distance = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, this.gameObject.transform.position);
-		return distance;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, this.gameObject.transform.position);
 	}
 
 	#region Gate Movement
@@ -203,19 +198,12 @@ public class CivilianMovementWhite : MonoBehaviour {
 	{
 		Transform targetPoint = transformArray[currentWaypoint];
 
-		// Vector from the agent to the destination
-		Vector3 relativePos = this.gameObject.transform.InverseTransformPoint(
-			new Vector3(targetPoint.position.x,
-		            	this.gameObject.transform.position.y, 
-		            	targetPoint.position.z)); 
-
 		// CivilianSpawning raises Constants.civilianSpeed per level. LookAt below turns the body
 		// to the waypoint, so this forward force drives toward it.
 		rigidbody.AddRelativeForce(Vector3.forward * Constants.civilianSpeed);
 		
 		transform.LookAt (targetPoint);
 
-		Quaternion rotation = Quaternion.LookRotation (transformArray[currentWaypoint].position - transform.position);
 		
 		float distance = Vector3.Distance (transformArray[currentWaypoint].position, gameObject.transform.position);
 		

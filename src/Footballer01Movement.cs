@@ -37,11 +37,10 @@ public class Footballer01Movement : MonoBehaviour {
 	void Awake()
 	{
 		CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> tempArray = new List<Transform>();
 		
 		// Reads the gate set just before Instantiate. The shared list is cleared a second later,
 		// hence the copy.
-		tempArray = civilianPathFinder.getPath(Constants.currentGate);
+		List<Transform> tempArray = civilianPathFinder.getPath(Constants.currentGate);
 		
 		for (int i = 0; i < tempArray.Count; i++)
 		{
@@ -153,7 +152,6 @@ public class Footballer01Movement : MonoBehaviour {
 		rigidbody.AddTorque(0, relativePos.x / relativePos.magnitude * 15, 0, ForceMode.Acceleration);
 		transform.LookAt (targetPoint);
 
-		Quaternion rotation = Quaternion.LookRotation (transformArray[currentWaypoint].position - transform.position);
 					
 		float distance = Vector3.Distance (transformArray[currentWaypoint].position, gameObject.transform.position);
 		

@@ -43,10 +43,9 @@ public class FootballerBlue : MonoBehaviour {
 
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 
-		List<Transform> Path = new List<Transform> ();
 		// Runs in Awake, before Start, so the route for Constants.currentGate is already loaded
 		// when the first LateUpdate moves the footballer.
-		Path = PathFinder.getPath (Constants.currentGate);
+		List<Transform> Path = PathFinder.getPath (Constants.currentGate);
 
 		for (int i = 0; i < Path.Count; i++) {
 			transformArray.Add (Path[i].transform);
@@ -122,13 +121,12 @@ public class FootballerBlue : MonoBehaviour {
 
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 
-			List<Transform> Path = new List<Transform> ();
 			// Random.Range with int arguments excludes the upper bound, so the route index is 0 to
 			// 8.
 			int newPath = Random.Range (0, 9);
 		
 
-			Path = PathFinder.getPath (newPath);
+			List<Transform> Path = PathFinder.getPath (newPath);
 			transformArray.Clear();
 			currentWaypoint = 0;
 			for (int i = 0; i < Path.Count; i++) {
@@ -146,12 +144,7 @@ public class FootballerBlue : MonoBehaviour {
 	}
 
 	private float CalculateDistance(){
-		float dist = 0;
-
-		dist = Vector3.Distance (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position, gameObject.transform.position);
-
-		return dist;
-
+		return Vector3.Distance (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position, gameObject.transform.position);
 	}
 	private int findNearestGate(){
 
@@ -183,14 +176,10 @@ public class FootballerBlue : MonoBehaviour {
 
 	void MoveAlongPath(){
 
-		Transform wp = transformArray[currentWaypoint];
-		Vector3 targetPoint = transform.InverseTransformPoint(new Vector3(wp.position.x,transform.position.y,wp.position.z));
-
 		// Pushes the footballer along its own forward axis. LookAt on the next line turns that
 		// axis toward the current waypoint.
 		gameObject.rigidbody.AddRelativeForce (Vector3.forward * Constants.civilianSpeed);
 		transform.LookAt (transformArray[currentWaypoint].transform);
-		Quaternion targetRotation = Quaternion.LookRotation (transformArray[currentWaypoint].transform.position - transform.position);
 
 		float distFromTarget = Vector3.Distance (transformArray[currentWaypoint].transform.position, gameObject.transform.position);
 
@@ -231,10 +220,9 @@ public class FootballerBlue : MonoBehaviour {
 		
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
-		List<Transform> Path = new List<Transform> ();
 
 		int newPath = Random.Range (0, 9);
-		Path = PathFinder.getPath (newPath);
+		List<Transform> Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
 		currentWaypoint = 0;
 

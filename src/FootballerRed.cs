@@ -42,10 +42,9 @@ public class FootballerRed : MonoBehaviour {
 		
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
-		List<Transform> Path = new List<Transform> ();
 		// Runs in Awake, before Start, so the route for Constants.currentGate is loaded before the
 		// first LateUpdate moves the footballer.
-		Path = PathFinder.getPath (Constants.currentGate);
+		List<Transform> Path = PathFinder.getPath (Constants.currentGate);
 		
 		for (int i = 0; i < Path.Count; i++) {
 			transformArray.Add (Path[i].transform);
@@ -118,12 +117,11 @@ public class FootballerRed : MonoBehaviour {
 			
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 			
-			List<Transform> Path = new List<Transform> ();
 			// The route index is 0 to 8, because the int upper bound is exclusive.
 			int newPath = Random.Range (0, 9);
 			
 			
-			Path = PathFinder.getPath (newPath);
+			List<Transform> Path = PathFinder.getPath (newPath);
 			transformArray.Clear();
 			currentWaypoint = 0;
 			for (int i = 0; i < Path.Count; i++) {
@@ -141,12 +139,7 @@ public class FootballerRed : MonoBehaviour {
 	}
 
 	private float CalculateDistance(){
-		float dist = 0;
-
-		dist = Vector3.Distance (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position, gameObject.transform.position);
-
-		return dist;
-
+		return Vector3.Distance (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position, gameObject.transform.position);
 	}
 	
 	private int findNearestGate(){
@@ -177,15 +170,11 @@ public class FootballerRed : MonoBehaviour {
 	}
 	
 	void MoveAlongPath(){
-		
-		Transform wp = transformArray[currentWaypoint];
-		Vector3 targetPoint = transform.InverseTransformPoint(new Vector3(wp.position.x,transform.position.y,wp.position.z));
-		
+
 		// Force is applied along the local forward axis, and LookAt then aims that axis at the
 		// current waypoint.
 		gameObject.rigidbody.AddRelativeForce (Vector3.forward * Constants.civilianSpeed);
 		transform.LookAt (transformArray[currentWaypoint].transform);
-		Quaternion targetRotation = Quaternion.LookRotation (transformArray[currentWaypoint].transform.position - transform.position);
 
 		float distFromTarget = Vector3.Distance (transformArray[currentWaypoint].transform.position, gameObject.transform.position);
 
@@ -226,10 +215,9 @@ public class FootballerRed : MonoBehaviour {
 		
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
-		List<Transform> Path = new List<Transform> ();
 
 		int newPath = Random.Range (0, 9);
-		Path = PathFinder.getPath (newPath);
+		List<Transform> Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
 		currentWaypoint = 0;
 

@@ -42,10 +42,9 @@ public class FootballerWhite : MonoBehaviour {
 		
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
-		List<Transform> Path = new List<Transform> ();
 		// Loading the route in Awake means waypoints exist before the first LateUpdate calls
 		// MoveAlongPath.
-		Path = PathFinder.getPath (Constants.currentGate);
+		List<Transform> Path = PathFinder.getPath (Constants.currentGate);
 		
 		for (int i = 0; i < Path.Count; i++) {
 			transformArray.Add (Path[i].transform);
@@ -117,12 +116,11 @@ public class FootballerWhite : MonoBehaviour {
 			
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 			
-			List<Transform> Path = new List<Transform> ();
 			// The int overload excludes 9, so route indexes run from 0 to 8.
 			int newPath = Random.Range (0, 9);
 			
 			
-			Path = PathFinder.getPath (newPath);
+			List<Transform> Path = PathFinder.getPath (newPath);
 			transformArray.Clear();
 			currentWaypoint = 0;
 			for (int i = 0; i < Path.Count; i++) {
@@ -138,12 +136,7 @@ public class FootballerWhite : MonoBehaviour {
 	}
 
 	private float CalculateDistance(){
-		float dist = 0;
-
-		dist = Vector3.Distance (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position, gameObject.transform.position);
-
-		return dist;
-
+		return Vector3.Distance (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position, gameObject.transform.position);
 	}
 
 	private int findNearestGate(){
@@ -175,14 +168,10 @@ public class FootballerWhite : MonoBehaviour {
 	}
 	
 	void MoveAlongPath(){
-		
-		Transform wp = transformArray[currentWaypoint];
-		Vector3 targetPoint = transform.InverseTransformPoint(new Vector3(wp.position.x,transform.position.y,wp.position.z));
-		
+
 		// Forward force plus LookAt steers the footballer straight at the current waypoint.
 		gameObject.rigidbody.AddRelativeForce (Vector3.forward * Constants.civilianSpeed);
 		transform.LookAt (transformArray[currentWaypoint].transform);
-		Quaternion targetRotation = Quaternion.LookRotation (transformArray[currentWaypoint].transform.position - transform.position);
 		
 		float distFromTarget = Vector3.Distance (transformArray[currentWaypoint].transform.position, gameObject.transform.position);
 		
@@ -221,10 +210,9 @@ public class FootballerWhite : MonoBehaviour {
 		
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
-		List<Transform> Path = new List<Transform> ();
 
 		int newPath = Random.Range (0, 9);
-		Path = PathFinder.getPath (newPath);
+		List<Transform> Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
 		currentWaypoint = 0;
 

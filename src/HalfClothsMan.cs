@@ -39,8 +39,7 @@ public class HalfClothsMan : MonoBehaviour
 		// The route is copied in Awake so that it exists before the first LateUpdate; the object
 		// tagged "Path" must be in the scene or this throws.
 		CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-		List<Transform> tempPath = new List<Transform> ();
-		tempPath = pathFinder.getPath (Constants.currentGate);  
+		List<Transform> tempPath = pathFinder.getPath (Constants.currentGate);  
 		
 		// Only the transforms are kept, so a later route change can clear and refill this list
 		// without touching the path finder's own list.
@@ -111,11 +110,10 @@ public class HalfClothsMan : MonoBehaviour
 			Debug.LogError("EM changing path");
 			reachDestination = true;
 			CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-			List<Transform> tempPath = new List<Transform> ();
 			// Random.Range with ints excludes the upper bound, so this picks gate 0 to 8, matching
 			// the nine gates in OpenGate.
 			int gateNumForPath = Random.Range(0,9);
-			tempPath = pathFinder.getPath(gateNumForPath);  
+			List<Transform> tempPath = pathFinder.getPath(gateNumForPath);  
 			transformArray.Clear();  
 			currentWaypoint = 0;
 			for (int i = 0; i < tempPath.Count; i++) {
@@ -141,9 +139,8 @@ public class HalfClothsMan : MonoBehaviour
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-		List<Transform> tempPath = new List<Transform> ();
 		int gateNumForPath = Random.Range(0,9);
-		tempPath = pathFinder.getPath(gateNumForPath);  
+		List<Transform> tempPath = pathFinder.getPath(gateNumForPath);  
 		transformArray.Clear();   
 		currentWaypoint = 0;
 		for (int i = 0; i < tempPath.Count; i++) {
@@ -155,8 +152,7 @@ public class HalfClothsMan : MonoBehaviour
 
 	float CalculateDistance()
 	{
-		float distance = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
-		return distance;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position,gameObject.transform.position);
 	}
 
 	/// <summary>
@@ -193,13 +189,8 @@ public class HalfClothsMan : MonoBehaviour
 	/// </summary>
 	private void MoveAlongPath ()
 	{
-		Transform tempTransform = transformArray [currentWaypoint];
-		Vector3 relativeWaypointPosition = transform.InverseTransformPoint (new Vector3 (tempTransform.position.x, transform.position.y,
-		                                                                                 tempTransform.position.z));
-		
 		rigidbody.AddRelativeForce (Vector3.forward * Constants.civilianSpeed); 
 		transform.LookAt (transformArray [currentWaypoint].transform);
-		Quaternion wantedRotation = Quaternion.LookRotation (transformArray [currentWaypoint].transform.position - transform.position);
 		
 		//check if waypoint has been reached
 		

@@ -28,8 +28,7 @@ public class ShoutingManMovement : MonoBehaviour {
 	void Awake () {
 		// Awake runs before Start, so the path for the current gate is copied before any movement.
 		CivilianPathFinder CPF = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> _initialList = new List<Transform>();
-		_initialList = CPF.getPath (Constants.currentGate);
+		List<Transform> _initialList = CPF.getPath (Constants.currentGate);
 
 		for (int i=0; i<_initialList.Count; i++) {
 			transformArray.Add (_initialList[i].transform);
@@ -121,10 +120,8 @@ public class ShoutingManMovement : MonoBehaviour {
 		// dir.x / magnitude is the sine of the angle to the waypoint, so turn torque stays within
 		// ±15.
 		rigidbody.AddTorque(0, (dir.x / dir.magnitude) * 15, 0, ForceMode.VelocityChange);		
-		Quaternion rotation;
 		
 		transform.LookAt(transformArray[currentWaypoint].transform);
-		rotation = Quaternion.LookRotation(transformArray[currentWaypoint].transform.position - transform.position);
 
 		float distToNextNode =  Vector3.Distance(transformArray[currentWaypoint].transform.position,this.gameObject.transform.position);
 		// Within 10 units the next waypoint is targeted; after the last one, reachDestination

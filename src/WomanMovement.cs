@@ -33,8 +33,7 @@ public class WomanMovement : MonoBehaviour {
 	{
         // Needs an object tagged Path with a CivilianPathFinder at spawn time, or this throws.
         CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-        List<Transform> tempArray = new List <Transform> ();
-        tempArray = PathFinder.getPath(Constants.currentGate);
+        List<Transform> tempArray = PathFinder.getPath(Constants.currentGate);
         for(int i=0;i<tempArray.Count;i++){
           transformArray.Add(tempArray[i].transform);
        }
@@ -101,10 +100,9 @@ public class WomanMovement : MonoBehaviour {
 			// index transformArray in the middle of the change.
 			reachDestination = true;
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-        	List<Transform> tempArray = new List <Transform> ();
 			// The upper bound is exclusive, so this gives a path from 0 to 8.
 			int index = UnityEngine.Random.Range(0,9);
-       		tempArray = PathFinder.getPath(index);
+       		List<Transform> tempArray = PathFinder.getPath(index);
 			transformArray.Clear();
 			currentWaypoint = 0;
 			for(int i=0;i<tempArray.Count;i++)
@@ -122,9 +120,8 @@ public class WomanMovement : MonoBehaviour {
 			Debug.LogError("New Path is Assigned " );
 			reachDestination = true;
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-        	List<Transform> tempArray = new List <Transform> ();
 			int index = UnityEngine.Random.Range(0,9);
-       		tempArray = PathFinder.getPath(index);
+       		List<Transform> tempArray = PathFinder.getPath(index);
 			transformArray.Clear();
 			currentWaypoint = 0;
 			for(int i=0;i<tempArray.Count;i++)
@@ -136,8 +133,7 @@ public class WomanMovement : MonoBehaviour {
 	
 	float  CalculateDistance()
     {
-		float dist = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, gameObject.transform.position);
-		return dist;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, gameObject.transform.position);
     }
 
 	int findNearestGate()
@@ -175,7 +171,6 @@ public class WomanMovement : MonoBehaviour {
   	 // position the magnitude is zero.
   	 rigidbody.AddTorque (0,(relativeWayPoint.x/relativeWayPoint.magnitude) *15, 0, ForceMode.Acceleration);
 	 transform.LookAt(transformArray[currentWaypoint].transform);
-	 Quaternion targetRotation = Quaternion.LookRotation(transformArray[currentWaypoint].transform.position - transform.position);
   	 float distanceToWaypoint = Vector3.Distance(transformArray[currentWaypoint].transform.position , gameObject.transform.position);
 	 // A waypoint counts as reached within 10 units.
 	 if(distanceToWaypoint <10f)

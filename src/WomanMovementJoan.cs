@@ -38,9 +38,8 @@ public class WomanMovementJoan : MonoBehaviour
 		// Awake runs before Start, so the first path, for Constants.currentGate, is loaded before
 		// any movement.
 		CivilianPathFinder	gt					 = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> 	tempTransformArray	 = new List<Transform>();
 		
-		tempTransformArray = gt.getPath(Constants.currentGate);
+		List<Transform> tempTransformArray = gt.getPath(Constants.currentGate);
 		for(int c=0; c<tempTransformArray.Count; c++)
 		{
 			transformArray.Add(tempTransformArray[c].transform);
@@ -110,11 +109,10 @@ public class WomanMovementJoan : MonoBehaviour
 			Debug.LogError("EM changing path");
 			reachDestination	   = true;
 			CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-			List<Transform> tempTransformArray	 = new List<Transform>();
 			
 			// The integer Range excludes the upper bound, so paths 0 to 8 can be picked.
 			int i				   = UnityEngine.Random.Range(0,9);
-			tempTransformArray 	   = gt.getPath (i);
+			List<Transform> tempTransformArray 	   = gt.getPath (i);
 			
 			transformArray.Clear ();
 			currentWaypoint = 0;
@@ -134,10 +132,9 @@ public class WomanMovementJoan : MonoBehaviour
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> tempTransformArray	 = new List<Transform>();
 		
 		int i				   = UnityEngine.Random.Range(0,9);
-		tempTransformArray 	   = gt.getPath (i);
+		List<Transform> tempTransformArray 	   = gt.getPath (i);
 		
 		transformArray.Clear ();
 		currentWaypoint = 0;
@@ -151,8 +148,7 @@ public class WomanMovementJoan : MonoBehaviour
 	}
 	float CalculateDistance ()
 	{
-		float 			 distance 	= Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, gameObject.transform.position);
-		return distance;
+		return Vector3.Distance(GameObject.FindGameObjectWithTag("Player").gameObject.transform.position, gameObject.transform.position);
 	}
 	
 	int findNearestGate ()
@@ -189,7 +185,6 @@ public class WomanMovementJoan : MonoBehaviour
 		rigidbody.AddTorque(0, relativePoint.x / relativePoint.magnitude *15 , 0, ForceMode.VelocityChange);
 		transform.LookAt(transformArray[currentWaypoint].transform);
 		
-		Quaternion tempRotate = Quaternion.LookRotation(transformArray[currentWaypoint].transform.position - transform.position);
 		
 		float dist = Vector3.Distance(transformArray[currentWaypoint].transform.position, gameObject.transform.position);
 		
