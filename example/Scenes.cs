@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	public const int GateCount = 9;
 	public const float GateRadius = 90;
 
 	/// <summary>Loads Constants.SCENE_EPISODE1 or Constants.SCENE_MENU into an empty scene, after
@@ -108,10 +107,10 @@ public static class Scenes
 		// point inside each; a route from each spawn point crosses the square to another gate.
 		GameObject pathObject = Make("Path", Vector3.zero, "Path");
 		CivilianPathFinder finder = pathObject.AddComponent<CivilianPathFinder>();
-		Transform[] spawnPoints = new Transform[GateCount];
-		for (int i = 0; i < GateCount; i++)
+		Transform[] spawnPoints = new Transform[Constants.totalNumOfGates];
+		for (int i = 0; i < Constants.totalNumOfGates; i++)
 		{
-			float angle = i * 360f / GateCount;
+			float angle = i * 360f / Constants.totalNumOfGates;
 			GameObject gate = Make("Gate0" + (i + 1), Ring(angle, GateRadius), "Gates");
 			for (int h = 0; h < 2; h++)
 			{
@@ -120,7 +119,7 @@ public static class Scenes
 			}
 			spawnPoints[i] = Make("SpawnPoint0" + (i + 1), Ring(angle, GateRadius - 10), null).transform;
 			spawnPoints[i].rotation = Quaternion.LookRotation(-Ring(angle, 1));
-			float exit = (i + 4) * 360f / GateCount;
+			float exit = (i + 4) * 360f / Constants.totalNumOfGates;
 			// Routes run straight in from their gate, then round the middle (4 to 6 points).
 			GameObject route = Make("Route0" + (i + 1), Ring(angle, GateRadius - 10), null, pathObject);
 			List<Vector3> points = new List<Vector3> { Ring(angle, GateRadius - 40) };

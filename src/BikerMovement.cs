@@ -103,7 +103,7 @@ public class BikerMovement : MonoBehaviour {
 			reachDestination = true;
 			CivilianPathFinder pathFinderScript= GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 			// Integer Random.Range excludes the upper bound, so gateNo is 0 to 8.
-			int gateNo=Random.Range(0,9);
+			int gateNo=Random.Range(0,Constants.totalNumOfGates);
 			
 			List<Transform> arrayList=pathFinderScript.getPath(gateNo); // get the Transform
 			transformArray.Clear();  // clear the earlier waypoints to get the new ones
@@ -125,7 +125,7 @@ public class BikerMovement : MonoBehaviour {
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder pathFinderScript= GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-		int gateNo=Random.Range(0,9);
+		int gateNo=Random.Range(0,Constants.totalNumOfGates);
 		
 		List<Transform> arrayList=pathFinderScript.getPath(gateNo);
 		transformArray.Clear();

@@ -7,7 +7,7 @@ public class BullFighterSpawning : MonoBehaviour {
 	/// <summary>
 	/// Expects no more than five child transforms as spawn points; unfilled slots stay null.
 	/// </summary>
-	Transform[] fighter_positions = new Transform[5];
+	Transform[] fighter_positions = new Transform[Constants.numoffighterpositions];
 	
 	void Start () {
 		

@@ -138,7 +138,7 @@ public class CivilianMovement : MonoBehaviour {
 				
 				
 				// The int overload of Random.Range excludes the top value, so pathNum is 0 to 8.
-				int pathNum=Random.Range(0,9);
+				int pathNum=Random.Range(0,Constants.totalNumOfGates);
 				System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 				
 				transformArray.Clear();
@@ -170,7 +170,7 @@ public class CivilianMovement : MonoBehaviour {
 		CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
 		
-		int pathNum=Random.Range(0,9);
+		int pathNum=Random.Range(0,Constants.totalNumOfGates);
 		System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 
 		transformArray.Clear();

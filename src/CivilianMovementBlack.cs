@@ -127,7 +127,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 					
 					
 					// The pick is 0 to 8, because the upper bound is exclusive.
-					int pathNum=Random.Range(0,9);
+					int pathNum=Random.Range(0,Constants.totalNumOfGates);
 					System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 					
 					transformArray.Clear();
@@ -157,7 +157,7 @@ public class CivilianMovementBlack : MonoBehaviour {
 			CivilianPathFinder findPath=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 			
 			
-			int pathNum=Random.Range(0,9);
+			int pathNum=Random.Range(0,Constants.totalNumOfGates);
 			System.Collections.Generic.List<Transform> path=findPath.getPath(pathNum);
 			
 			transformArray.Clear();

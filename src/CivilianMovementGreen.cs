@@ -118,7 +118,7 @@ public class CivilianMovementGreen : MonoBehaviour
 				Debug.LogError("EM changing path");
 				reachDestination = true;	
 				CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();				
-				int val=UnityEngine.Random.Range(0,9);
+				int val=UnityEngine.Random.Range(0,Constants.totalNumOfGates);
 				List<Transform> list=pathScript.getPath(val);
 				transformArray.Clear();
 				currentWaypoint = 0;
@@ -139,7 +139,7 @@ public class CivilianMovementGreen : MonoBehaviour
 		reachDestination = true;
 		
 		CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();				
-		int val=UnityEngine.Random.Range(0,9);
+		int val=UnityEngine.Random.Range(0,Constants.totalNumOfGates);
 		List<Transform> list=pathScript.getPath(val);
 		transformArray.Clear();
 		currentWaypoint = 0;

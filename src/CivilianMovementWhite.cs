@@ -120,7 +120,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 			CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 			
 			// The integer range excludes the upper bound, giving 0 to 8 for the nine paths.
-			int rand = UnityEngine.Random.Range(0, 9);
+			int rand = UnityEngine.Random.Range(0, Constants.totalNumOfGates);
 			
 			List<Transform> tempArray = civilianPathFinder.getPath(rand);
 			
@@ -147,7 +147,7 @@ public class CivilianMovementWhite : MonoBehaviour {
 		reachDestination = true;
 		CivilianPathFinder civilianPathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
-		int rand = UnityEngine.Random.Range(0, 9);
+		int rand = UnityEngine.Random.Range(0, Constants.totalNumOfGates);
 		
 		List<Transform> tempArray = civilianPathFinder.getPath(rand);
 		

@@ -6,7 +6,7 @@ public class CivilianPathFinder : MonoBehaviour {
 	/// <summary>
 	/// Nine path roots. The index passed to getPath selects one directly.
 	/// </summary>
-	public Transform[] numOfPaths = new Transform[9];
+	public Transform[] numOfPaths = new Transform[Constants.totalNumOfGates];
 
 	private List<Transform> transformArray = new List<Transform>();
 

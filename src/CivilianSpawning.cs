@@ -7,7 +7,7 @@ public class CivilianSpawning : MonoBehaviour {
 
 	private bool chkCivilian;
 	
-	public Transform[] gates = new Transform[9];
+	public Transform[] gates = new Transform[Constants.totalNumOfGates];
 	
 	public GameObject[] Civilians = new GameObject[10];
 
@@ -49,7 +49,7 @@ public class CivilianSpawning : MonoBehaviour {
 	{
 			if(SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY)
 				return;
-			currentGate = UnityEngine.Random.Range(0, 9);
+			currentGate = UnityEngine.Random.Range(0, Constants.totalNumOfGates);
 
 				// Must be set before Instantiate, because the civilian's Awake reads it to pick
 				// its path.

@@ -135,8 +135,8 @@ public class Constants
 	public const int levelsPerEpisode = 18;
 	public const int numOfPaths = 1;
 	/// <summary>
-	/// Matches the Random.Range(0,9) path choice in WomanMovement, whose upper bound is exclusive
-	/// and so gives indices 0 to 8.
+	/// Gates, and their paths, are numbered 0 to 8; Random.Range(0, totalNumOfGates) picks one,
+	/// since its upper bound is exclusive.
 	/// </summary>
 	public const int totalNumOfGates = 9;
 	public const int numoffighterpositions = 5;

@@ -123,7 +123,7 @@ public class FootballerBlue : MonoBehaviour {
 
 			// Random.Range with int arguments excludes the upper bound, so the route index is 0 to
 			// 8.
-			int newPath = Random.Range (0, 9);
+			int newPath = Random.Range (0, Constants.totalNumOfGates);
 		
 
 			List<Transform> Path = PathFinder.getPath (newPath);
@@ -221,7 +221,7 @@ public class FootballerBlue : MonoBehaviour {
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
 
-		int newPath = Random.Range (0, 9);
+		int newPath = Random.Range (0, Constants.totalNumOfGates);
 		List<Transform> Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
 		currentWaypoint = 0;

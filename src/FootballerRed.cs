@@ -118,7 +118,7 @@ public class FootballerRed : MonoBehaviour {
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 			
 			// The route index is 0 to 8, because the int upper bound is exclusive.
-			int newPath = Random.Range (0, 9);
+			int newPath = Random.Range (0, Constants.totalNumOfGates);
 			
 			
 			List<Transform> Path = PathFinder.getPath (newPath);
@@ -216,7 +216,7 @@ public class FootballerRed : MonoBehaviour {
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
 
-		int newPath = Random.Range (0, 9);
+		int newPath = Random.Range (0, Constants.totalNumOfGates);
 		List<Transform> Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
 		currentWaypoint = 0;

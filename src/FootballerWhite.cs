@@ -117,7 +117,7 @@ public class FootballerWhite : MonoBehaviour {
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 			
 			// The int overload excludes 9, so route indexes run from 0 to 8.
-			int newPath = Random.Range (0, 9);
+			int newPath = Random.Range (0, Constants.totalNumOfGates);
 			
 			
 			List<Transform> Path = PathFinder.getPath (newPath);
@@ -211,7 +211,7 @@ public class FootballerWhite : MonoBehaviour {
 		CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 		
 
-		int newPath = Random.Range (0, 9);
+		int newPath = Random.Range (0, Constants.totalNumOfGates);
 		List<Transform> Path = PathFinder.getPath (newPath);
 		transformArray.Clear();
 		currentWaypoint = 0;

@@ -112,7 +112,7 @@ public class HalfClothsMan : MonoBehaviour
 			CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
 			// Random.Range with ints excludes the upper bound, so this picks gate 0 to 8, matching
 			// the nine gates in OpenGate.
-			int gateNumForPath = Random.Range(0,9);
+			int gateNumForPath = Random.Range(0,Constants.totalNumOfGates);
 			List<Transform> tempPath = pathFinder.getPath(gateNumForPath);  
 			transformArray.Clear();  
 			currentWaypoint = 0;
@@ -139,7 +139,7 @@ public class HalfClothsMan : MonoBehaviour
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
 		CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag ("Path").GetComponent<CivilianPathFinder> ();
-		int gateNumForPath = Random.Range(0,9);
+		int gateNumForPath = Random.Range(0,Constants.totalNumOfGates);
 		List<Transform> tempPath = pathFinder.getPath(gateNumForPath);  
 		transformArray.Clear();   
 		currentWaypoint = 0;

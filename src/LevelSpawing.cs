@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LevelSpawing : MonoBehaviour
 {
-		public Transform[] levelsArray = new Transform[18];
+		public Transform[] levelsArray = new Transform[Constants.levelsPerEpisode];
 		void Start ()
 		{
 		// Cleared each time this level starts.

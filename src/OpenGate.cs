@@ -12,7 +12,7 @@ public class OpenGate : MonoBehaviour {
     /// One entry per gate, indexed 0 to 8; gate numbers outside that range fall into the default
     /// case and do nothing.
     /// </summary>
-    bool [] gateStatus = new bool [9];
+    bool [] gateStatus = new bool [Constants.totalNumOfGates];
     /// <summary>
     /// Every close comes 4 seconds after its own open and every close slide takes 1 second, so
     /// the first gate opened is the first closed and the first to end its slide.
@@ -22,7 +22,7 @@ public class OpenGate : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	    for(int i=0;i<9;i++)
+	    for(int i=0;i<Constants.totalNumOfGates;i++)
         {
             gateStatus[i] = false;   
         }   

@@ -632,9 +632,9 @@ public class Wheels4Control : MonoBehaviour
             isLevelFailOrComplete = true;
             isLevelFinished = true;
             GameObject.FindGameObjectWithTag("MainCamera").gameObject.SendMessage("SetLionCamera");
-            // The 50-coin bonus is added once, because isLevelFinished blocks any later
+            // The level-complete reward is added once, because isLevelFinished blocks any later
             // LevelComplete.
-            SingeltonBase<GameManager>.Instance.AddCoins(50);
+            SingeltonBase<GameManager>.Instance.AddCoins(Constants.LEVELCOMPLETEREWARD);
         }
 
     }

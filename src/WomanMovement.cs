@@ -101,7 +101,7 @@ public class WomanMovement : MonoBehaviour {
 			reachDestination = true;
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 			// The upper bound is exclusive, so this gives a path from 0 to 8.
-			int index = UnityEngine.Random.Range(0,9);
+			int index = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
        		List<Transform> tempArray = PathFinder.getPath(index);
 			transformArray.Clear();
 			currentWaypoint = 0;
@@ -120,7 +120,7 @@ public class WomanMovement : MonoBehaviour {
 			Debug.LogError("New Path is Assigned " );
 			reachDestination = true;
 			CivilianPathFinder PathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-			int index = UnityEngine.Random.Range(0,9);
+			int index = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
        		List<Transform> tempArray = PathFinder.getPath(index);
 			transformArray.Clear();
 			currentWaypoint = 0;

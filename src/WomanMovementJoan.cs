@@ -111,7 +111,7 @@ public class WomanMovementJoan : MonoBehaviour
 			CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 			
 			// The integer Range excludes the upper bound, so paths 0 to 8 can be picked.
-			int i				   = UnityEngine.Random.Range(0,9);
+			int i				   = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
 			List<Transform> tempTransformArray 	   = gt.getPath (i);
 			
 			transformArray.Clear ();
@@ -133,7 +133,7 @@ public class WomanMovementJoan : MonoBehaviour
 		reachDestination = true;
 		CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
-		int i				   = UnityEngine.Random.Range(0,9);
+		int i				   = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
 		List<Transform> tempTransformArray 	   = gt.getPath (i);
 		
 		transformArray.Clear ();

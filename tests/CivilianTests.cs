@@ -18,7 +18,7 @@ public class CivilianTests : Play
 		}
 		Assert.True(civilian == null, "still running");
 		int nearest = 0;
-		for (int g = 1; g < Scenes.GateCount; g++)
+		for (int g = 1; g < Constants.totalNumOfGates; g++)
 			if (Vector3.Distance(Find("Gate0" + (g + 1)).transform.position, last) < Vector3.Distance(Find("Gate0" + (nearest + 1)).transform.position, last)) nearest = g;
 		return nearest;
 	}
@@ -34,7 +34,7 @@ public class CivilianTests : Play
 		Place("Bull", away);
 		OnlySpawn(prefab);
 		var spawned = RunSpawning(3.5f).Single();
-		int exit = (GateAt(spawned.Value) + 4) % Scenes.GateCount;
+		int exit = (GateAt(spawned.Value) + 4) % Constants.totalNumOfGates;
 		Transform exitHalf = Find("Gate0" + (exit + 1)).transform.GetChild(0);
 		Vector3 shut = exitHalf.position;
 		bool opened = false;
@@ -76,7 +76,7 @@ public class CivilianTests : Play
 		Level(3, seed: 2);
 		OnlySpawn("Civilian");
 		var spawned = RunSpawning(3.5f).Single();
-		int exit = (GateAt(spawned.Value) + 4) % Scenes.GateCount;
+		int exit = (GateAt(spawned.Value) + 4) % Constants.totalNumOfGates;
 		Assert.Equal(exit, LeavesBy(spawned.Key, 60));
 
 		Level(4, seed: 2);

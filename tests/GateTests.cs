@@ -52,7 +52,7 @@ public class GateTests : Play
 		// A gate is not opened again while open, and every gate's halves come back in place.
 		Level(1);
 		NoWalkers();
-		for (int gate = 0; gate < Scenes.GateCount; gate++)
+		for (int gate = 0; gate < Constants.totalNumOfGates; gate++)
 		{
 			Transform halves = Find("Gate0" + (gate + 1)).transform;
 			Vector3 left = halves.GetChild(0).position, right = halves.GetChild(1).position;

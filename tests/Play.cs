@@ -110,7 +110,7 @@ public abstract class Play : IDisposable
 
 	protected static int GateAt(Vector3 position)
 	{
-		for (int i = 0; i < Scenes.GateCount; i++)
+		for (int i = 0; i < Constants.totalNumOfGates; i++)
 			if (Vector3.Distance(Find("SpawnPoint0" + (i + 1)).transform.position, position) < 1) return i;
 		return -1;
 	}
