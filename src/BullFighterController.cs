@@ -39,21 +39,21 @@ public class BullFighterController : MonoBehaviour {
 			if(turnnow && !isCollided){
 				if(wentleftbefore){
 					animation.CrossFade("RightSide");
-					BoxCollider temp;
+					BoxCollider boxCollider;
 					
 					// Expects the rigidbody's collider to be a BoxCollider; its center x moves by
 					// 0.1 to follow the dodge and returns to 0 out of range.
-					temp=((BoxCollider)this.gameObject.rigidbody.collider);
+					boxCollider=((BoxCollider)this.gameObject.rigidbody.collider);
 					
-					temp.center = new Vector3(-.1f,temp.center.y,temp.center.z);
+					boxCollider.center = new Vector3(-.1f,boxCollider.center.y,boxCollider.center.z);
 				}
 				else{
 					animation.CrossFade("LeftSide");
-					BoxCollider temp;
+					BoxCollider boxCollider;
 					
-					temp=((BoxCollider)this.gameObject.rigidbody.collider);
+					boxCollider=((BoxCollider)this.gameObject.rigidbody.collider);
 					
-					temp.center = new Vector3(.1f,temp.center.y,temp.center.z);
+					boxCollider.center = new Vector3(.1f,boxCollider.center.y,boxCollider.center.z);
 				}
 				turnnow = false;
 				Invoke("setTurnNow",4.0f);
@@ -64,10 +64,10 @@ public class BullFighterController : MonoBehaviour {
 		else{
 			if(!isCollided)
 				animation.CrossFade("Idle01");
-			BoxCollider temp;
-			temp=((BoxCollider)this.gameObject.rigidbody.collider);
+			BoxCollider boxCollider;
+			boxCollider=((BoxCollider)this.gameObject.rigidbody.collider);
 			
-			temp.center = new Vector3(0,temp.center.y,temp.center.z);
+			boxCollider.center = new Vector3(0,boxCollider.center.y,boxCollider.center.z);
 		}
 		
 	}
@@ -111,19 +111,19 @@ public class BullFighterController : MonoBehaviour {
 			isCollided=true;
 			turnnow = false;
 			
-			// temp is a throwaway transform one unit ahead, turned like the player, used only to
+			// aim is a throwaway transform one unit ahead, turned like the player, used only to
 			// aim ballisticVel and then destroyed.
-			GameObject temp = (GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
+			GameObject aim = (GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
 			transform.rotation=col.transform.rotation;
-			temp.transform.rotation=transform.rotation;
-			rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(temp.transform,80);
+			aim.transform.rotation=transform.rotation;
+			rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(aim.transform,80);
 			
 			transform.rotation=col.transform.rotation;
-			temp.transform.rotation=transform.rotation;
+			aim.transform.rotation=transform.rotation;
 			rigidbody.AddForce(transform.forward*150,ForceMode.Impulse);
 			animation.CrossFade("Death");
 			Invoke("setAnimator", 1.2f);
-			Destroy(temp);
+			Destroy(aim);
 			
 			// The respawn is scheduled on the spawner, which outlives this fighter.
 			GameObject.FindGameObjectWithTag ("BullFighterPositions").GetComponent<BullFighterSpawning> ().Invoke ("instantiateBullFighters", 30.0f);

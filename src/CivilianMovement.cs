@@ -348,14 +348,14 @@ public class CivilianMovement : MonoBehaviour {
 			
 			// The temporary object sits one unit in front and faces the player's heading. It gives
 			// ballisticVel an aim transform and is destroyed right after.
-			GameObject test=(GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
+			GameObject aim=(GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
 			
 			transform.rotation=col.transform.rotation;
 			
-			test.transform.rotation=transform.rotation;
+			aim.transform.rotation=transform.rotation;
 			
-			rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(test.transform,80);
-			Destroy(test);
+			rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(aim.transform,80);
+			Destroy(aim);
 			
 			transform.rotation = col.transform.rotation;
 			rigidbody.AddTorque (transform.up);

@@ -212,75 +212,57 @@ public class CivilianMovementBlack : MonoBehaviour {
 			Debug.LogError("Opening gate num : "+gateNum);
 			switch(gateNum)
 			{
-			case 0:TranslateGates gt1=GameObject.Find("Object002").GetComponent<TranslateGates>();
-				gt1.myTurn=true;
+			case 0:GameObject.Find("Object002").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt2=GameObject.Find("Object003").GetComponent<TranslateGates>();
-				gt2.myTurn=true;
+				GameObject.Find("Object003").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 1:TranslateGates gt3=GameObject.Find("Object015").GetComponent<TranslateGates>();
-				gt3.myTurn=true;
+			case 1:GameObject.Find("Object015").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt4=GameObject.Find("Object016").GetComponent<TranslateGates>();
-				gt4.myTurn=true;
+				GameObject.Find("Object016").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 2:TranslateGates gt5=GameObject.Find("Object013").GetComponent<TranslateGates>();
-				gt5.myTurn=true;
+			case 2:GameObject.Find("Object013").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt6=GameObject.Find("Object014").GetComponent<TranslateGates>();
-				gt6.myTurn=true;
+				GameObject.Find("Object014").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 3:TranslateGates gt7=GameObject.Find("Object017").GetComponent<TranslateGates>();
-				gt7.myTurn=true;
+			case 3:GameObject.Find("Object017").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt8=GameObject.Find("Object018").GetComponent<TranslateGates>();
-				gt8.myTurn=true;
+				GameObject.Find("Object018").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 4:TranslateGates gt9=GameObject.Find("gate_01").GetComponent<TranslateGates>();
-				gt9.myTurn=true;
+			case 4:GameObject.Find("gate_01").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt10=GameObject.Find("gate").GetComponent<TranslateGates>();
-				gt10.myTurn=true;
+				GameObject.Find("gate").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 5:	TranslateGates gt11=GameObject.Find("Object021").GetComponent<TranslateGates>();
-				gt11.myTurn=true;
+			case 5:	GameObject.Find("Object021").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt12=GameObject.Find("Object022").GetComponent<TranslateGates>();
-				gt12.myTurn=true;
+				GameObject.Find("Object022").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 6:TranslateGates gt13=GameObject.Find("Object009").GetComponent<TranslateGates>();
-				gt13.myTurn=true;
+			case 6:GameObject.Find("Object009").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt14=GameObject.Find("Object010").GetComponent<TranslateGates>();
-				gt14.myTurn=true;
+				GameObject.Find("Object010").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 7:TranslateGates gt15=GameObject.Find("Object007").GetComponent<TranslateGates>();
-				gt15.myTurn=true;
+			case 7:GameObject.Find("Object007").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt16=GameObject.Find("Object008").GetComponent<TranslateGates>();
-				gt16.myTurn=true;
+				GameObject.Find("Object008").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 				
-			case 8:TranslateGates gt17=GameObject.Find("Object005").GetComponent<TranslateGates>();
-				gt17.myTurn=true;
+			case 8:GameObject.Find("Object005").GetComponent<TranslateGates>().myTurn=true;
 				
-				TranslateGates gt18=GameObject.Find("Object006").GetComponent<TranslateGates>();
-				gt18.myTurn=true;
+				GameObject.Find("Object006").GetComponent<TranslateGates>().myTurn=true;
 				break;
 				
 			default:
@@ -414,14 +396,14 @@ public class CivilianMovementBlack : MonoBehaviour {
 				
 				// The temporary object sits one unit ahead with the player's rotation. It serves
 				// as the aim for ballisticVel and is discarded at once.
-				GameObject test=(GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
+				GameObject aim=(GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
 				
 				transform.rotation=col.transform.rotation;
 				
-				test.transform.rotation=transform.rotation;
+				aim.transform.rotation=transform.rotation;
 				
-				rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(test.transform,80);
-				Destroy(test);
+				rigidbody.velocity=col.gameObject.GetComponent<Wheels4Control>().ballisticVel(aim.transform,80);
+				Destroy(aim);
 				
 				transform.rotation = col.transform.rotation;
 				rigidbody.AddTorque (transform.up);

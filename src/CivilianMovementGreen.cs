@@ -92,8 +92,8 @@ public class CivilianMovementGreen : MonoBehaviour
 			nearestGate = findNearestGate();
 			// The search returns the gate's zero-based number, but gate names are
 			// one-based. For example, index 2 looks up "Gate03".
-			int convert = nearestGate + 1;
-			string gateName = "Gate0" + convert;
+			int gateNumber = nearestGate + 1;
+			string gateName = "Gate0" + gateNumber;
 			distFromNearestGate = Vector3.Distance(GameObject.Find(gateName).transform.position, gameObject.transform.position);
 			// The gate opens at most once per civilian because of myGateOpen, even though the
 			// nearest gate is searched for again every frame.
@@ -118,8 +118,8 @@ public class CivilianMovementGreen : MonoBehaviour
 				Debug.LogError("EM changing path");
 				reachDestination = true;	
 				CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();				
-				int val=UnityEngine.Random.Range(0,Constants.totalNumOfGates);
-				List<Transform> list=pathScript.getPath(val);
+				int pathNum=UnityEngine.Random.Range(0,Constants.totalNumOfGates);
+				List<Transform> list=pathScript.getPath(pathNum);
 				transformArray.Clear();
 				currentWaypoint = 0;
 				for(int i=0; i<list.Count; i++)
@@ -139,8 +139,8 @@ public class CivilianMovementGreen : MonoBehaviour
 		reachDestination = true;
 		
 		CivilianPathFinder pathScript=GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();				
-		int val=UnityEngine.Random.Range(0,Constants.totalNumOfGates);
-		List<Transform> list=pathScript.getPath(val);
+		int pathNum=UnityEngine.Random.Range(0,Constants.totalNumOfGates);
+		List<Transform> list=pathScript.getPath(pathNum);
 		transformArray.Clear();
 		currentWaypoint = 0;
 		for(int i=0; i<list.Count; i++)
@@ -268,11 +268,11 @@ public class CivilianMovementGreen : MonoBehaviour
 			gameObject.GetComponent<Animator> ().enabled = false;
 			// This temporary object, one unit ahead and facing the vehicle's rotation, gives
 			// ballisticVel a transform to aim from. It is destroyed right after use.
-			GameObject w = (GameObject)Instantiate (new GameObject (), transform.TransformPoint (Vector3.forward), col.transform.rotation);
+			GameObject aim = (GameObject)Instantiate (new GameObject (), transform.TransformPoint (Vector3.forward), col.transform.rotation);
 			transform.rotation = col.transform.rotation;
-			w.transform.rotation = transform.rotation;
-			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (w.transform, 80);
-			Destroy (w);
+			aim.transform.rotation = transform.rotation;
+			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (aim.transform, 80);
+			Destroy (aim);
 
 			transform.rotation = col.transform.rotation;
 			rigidbody.AddTorque (transform.up);

@@ -95,9 +95,9 @@ public class CivilianMovementWhite : MonoBehaviour {
 				nearestGate = findNearestGate();
 				int gateNumber = nearestGate + 1;
 				// Gate index 0 gives "Gate01" and index 8 gives "Gate09".
-				string gammeObjectName = "Gate0" + gateNumber.ToString();
+				string gateName = "Gate0" + gateNumber.ToString();
 
-				distFromNearestGate = Vector3.Distance (GameObject.Find(gammeObjectName).transform.position,
+				distFromNearestGate = Vector3.Distance (GameObject.Find(gateName).transform.position,
 				                                        gameObject.transform.position);
 
 				// myGateOpen lets each civilian open a gate at most once.
@@ -267,11 +267,11 @@ public class CivilianMovementWhite : MonoBehaviour {
 
 	void SetBonesBroken()
 	{
-		HudMenuListener bone = GameObject.FindGameObjectWithTag("Thumb").GetComponent<HudMenuListener>();
+		HudMenuListener hud = GameObject.FindGameObjectWithTag("Thumb").GetComponent<HudMenuListener>();
 		int random = UnityEngine.Random.Range(0, 10);
 		// Range(0, 10) yields 0 to 9, so the shown count is 5 to 14.
 		random += 5;
-		bone.SetExtraScore(random+ " bones broken");
+		hud.SetExtraScore(random+ " bones broken");
 
 	}
 

@@ -20,19 +20,16 @@ public class CivilianPathFinder : MonoBehaviour {
 	
 	}
 
-	public List<Transform> getPath(int count)
+	public List<Transform> getPath(int pathIndex)
 	{
-		int count2 = 0;	//not used for civilian as there is only one track
-
-		int randPath = count*1 + count2;
-		Transform chldTransform = numOfPaths[randPath];
+		Transform pathRoot = numOfPaths[pathIndex];
 		// GetComponentsInChildren includes the root itself, so the root becomes the first
 		// waypoint.
-		Transform[] itemsLs = chldTransform.GetComponentsInChildren<Transform> ();
+		Transform[] points = pathRoot.GetComponentsInChildren<Transform> ();
 		transformArray.Clear();
-		for(int i = 0; i < itemsLs.Length; i++)
+		for(int i = 0; i < points.Length; i++)
 		{
-			transformArray.Add (itemsLs[i].transform);
+			transformArray.Add (points[i].transform);
 		}
 
 		Invoke ("CleanOldPoints", 1f);

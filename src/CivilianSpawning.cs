@@ -68,8 +68,6 @@ public class CivilianSpawning : MonoBehaviour {
 				
 				GameObject gob = Civilians[currentCivilian];
 				
-				string civName = gob.name + "(Clone)";
-				
 				GameObject ob = null;
 				
 				if (gob.name.Equals("MountainBiker"))

@@ -93,9 +93,9 @@ public class Footballer01Movement : MonoBehaviour {
 			{
 				nearestGate = findNearestGate();
 				int gateNumber = nearestGate + 1;
-				string gammeObjectName = "Gate0" + gateNumber.ToString();
+				string gateName = "Gate0" + gateNumber.ToString();
 				
-				distFromNearestGate = Vector3.Distance (GameObject.Find(gammeObjectName).transform.position,
+				distFromNearestGate = Vector3.Distance (GameObject.Find(gateName).transform.position,
 				                                        gameObject.transform.position);
 				
 				// myGateOpen lets each footballer open a gate at most once.

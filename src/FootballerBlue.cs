@@ -94,13 +94,13 @@ public class FootballerBlue : MonoBehaviour {
 		if (findDestGate) {
 			nearestGate = findNearestGate ();
 
-			int destIndex = nearestGate + 1;
+			int gateNumber = nearestGate + 1;
 
 			// The gate object is named from the 0-based index plus one. For example, nearest index
 			// 2 gives "Gate03". This only gives a two-digit name while the index stays below 9.
-			string destString = "Gate0" + destIndex;
+			string gateName = "Gate0" + gateNumber;
 
-			distFromNearestGate = Vector3.Distance (GameObject.Find (destString).transform.position, gameObject.transform.position);
+			distFromNearestGate = Vector3.Distance (GameObject.Find (gateName).transform.position, gameObject.transform.position);
 
 			// myGateOpen makes openMyGates run at most once per footballer, even though the check
 			// repeats every frame while within 25 units.
@@ -300,15 +300,15 @@ public class FootballerBlue : MonoBehaviour {
 			// The Animator is turned off so it stops driving the pose while physics throws the
 			// body.
 			gameObject.GetComponent<Animator>().enabled = false;
-			GameObject Force = (GameObject) Instantiate (new GameObject(), transform.TransformPoint(Vector3.forward), col.transform.rotation);
+			GameObject aim = (GameObject) Instantiate (new GameObject(), transform.TransformPoint(Vector3.forward), col.transform.rotation);
 			transform.rotation = col.transform.rotation;
-			Force.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			// Takes the launch velocity from the hitting vehicle's Wheels4Control, aimed along a
 			// helper object turned to the vehicle's rotation.
-			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (Force.transform, 80f); 
+			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (aim.transform, 80f); 
 
 			transform.rotation = col.transform.rotation;
-			Force.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			rigidbody.AddTorque (transform.up);
 			rigidbody.AddForce (transform.forward*100, ForceMode.Impulse);
 

@@ -92,13 +92,13 @@ public class FootballerRed : MonoBehaviour {
 		if (findDestGate) {
 			nearestGate = findNearestGate ();
 			
-			int destIndex = nearestGate + 1;
+			int gateNumber = nearestGate + 1;
 			
 			// The gate name is the 0-based index plus one, e.g. index 0 gives "Gate01". Indexes of
 			// 9 or more give names like "Gate010".
-			string destString = "Gate0" + destIndex;
+			string gateName = "Gate0" + gateNumber;
 			
-			distFromNearestGate = Vector3.Distance (GameObject.Find (destString).transform.position, gameObject.transform.position);
+			distFromNearestGate = Vector3.Distance (GameObject.Find (gateName).transform.position, gameObject.transform.position);
 			
 			// myGateOpen ensures openMyGates is called once per footballer.
 			if (distFromNearestGate < 25f && !myGateOpen) {
@@ -291,15 +291,15 @@ public class FootballerRed : MonoBehaviour {
 			rigidbody.constraints = RigidbodyConstraints.None;
 			// With the Animator off and constraints removed, the rigidbody tumbles freely.
 			gameObject.GetComponent<Animator>().enabled = false;
-			GameObject Force = (GameObject) Instantiate (new GameObject(), transform.TransformPoint(Vector3.forward), col.transform.rotation);
+			GameObject aim = (GameObject) Instantiate (new GameObject(), transform.TransformPoint(Vector3.forward), col.transform.rotation);
 			transform.rotation = col.transform.rotation;
-			Force.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			// The velocity comes from the vehicle's ballisticVel, aimed along a helper object set
 			// to the vehicle's rotation.
-			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (Force.transform, 80f); 
+			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (aim.transform, 80f); 
 			
 			transform.rotation = col.transform.rotation;
-			Force.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			rigidbody.AddTorque (transform.up);
 			rigidbody.AddForce (transform.forward*100, ForceMode.Impulse);
 			

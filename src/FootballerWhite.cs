@@ -91,12 +91,12 @@ public class FootballerWhite : MonoBehaviour {
 		if (findDestGate) {
 		 nearestGate = findNearestGate ();
 			
-		 int destIndex = nearestGate + 1;
+		 int gateNumber = nearestGate + 1;
 
 			// Gate names are 1-based: the nearest index 1 maps to "Gate02".
-			string destString = "Gate0" + destIndex;
+			string gateName = "Gate0" + gateNumber;
 
-		distFromNearestGate = Vector3.Distance (GameObject.Find (destString).transform.position, gameObject.transform.position);
+		distFromNearestGate = Vector3.Distance (GameObject.Find (gateName).transform.position, gameObject.transform.position);
 
 			// myGateOpen makes the gate open request happen only once, on the first frame within
 			// 25 units.
@@ -285,15 +285,15 @@ public class FootballerWhite : MonoBehaviour {
 			reachDestination = true;
 			rigidbody.constraints = RigidbodyConstraints.None;
 			gameObject.GetComponent<Animator>().enabled = false;
-			GameObject Force = (GameObject) Instantiate (new GameObject(), transform.TransformPoint(Vector3.forward), col.transform.rotation);
+			GameObject aim = (GameObject) Instantiate (new GameObject(), transform.TransformPoint(Vector3.forward), col.transform.rotation);
 			transform.rotation = col.transform.rotation;
-			Force.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			// The launch velocity is supplied by the hitting vehicle's Wheels4Control along the
 			// helper object's orientation.
-			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (Force.transform, 80f); 
+			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (aim.transform, 80f); 
 
 			transform.rotation = col.transform.rotation;
-			Force.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			rigidbody.AddTorque (transform.up);
 			rigidbody.AddForce (transform.forward*100, ForceMode.Impulse);
 

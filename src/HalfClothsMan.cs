@@ -90,8 +90,8 @@ public class HalfClothsMan : MonoBehaviour
 			// from index+1: index 0 gives "Gate01", index 8 gives "Gate09".
 			nearestGate = findNearestGate ();
 			int gateNum = nearestGate + 1;
-			string gateTag = "Gate0" + gateNum; 
-			distFromNearestGate = Vector3.Distance (GameObject.Find (gateTag).transform.position, gameObject.transform.position);
+			string gateName = "Gate0" + gateNum; 
+			distFromNearestGate = Vector3.Distance (GameObject.Find (gateName).transform.position, gameObject.transform.position);
 			// myGateOpen is never reset, so each pedestrian asks for at most one gate to open, at
 			// the first frame it comes within 25 units.
 			if (distFromNearestGate < 25 && !myGateOpen) {
@@ -194,8 +194,8 @@ public class HalfClothsMan : MonoBehaviour
 		
 		//check if waypoint has been reached
 		
-		float distFromAi = Vector3.Distance (transformArray [currentWaypoint].transform.position, gameObject.transform.position);
-		if (distFromAi < 10) {
+		float distFromWaypoint = Vector3.Distance (transformArray [currentWaypoint].transform.position, gameObject.transform.position);
+		if (distFromWaypoint < 10) {
 			currentWaypoint++;
 			// Past the last waypoint the pedestrian idles, is destroyed after 1.5 seconds and
 			// counts as escaped; reachDestination stops further calls, so the count is added once.
@@ -274,11 +274,11 @@ public class HalfClothsMan : MonoBehaviour
 			gameObject.GetComponent<Animator>().enabled = false;
 			// A temporary object is placed one unit ahead, aligned with the vehicle, so
 			// ballisticVel can compute a launch velocity from it; it is destroyed right after.
-			GameObject cubelight = (GameObject)Instantiate (new GameObject (), transform.TransformPoint (Vector3.forward), col.transform.rotation);
+			GameObject aim = (GameObject)Instantiate (new GameObject (), transform.TransformPoint (Vector3.forward), col.transform.rotation);
 			transform.rotation = col.transform.rotation;
-			cubelight.transform.rotation = transform.rotation;
-			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (cubelight.transform, 80);
-			Destroy (cubelight);
+			aim.transform.rotation = transform.rotation;
+			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control> ().ballisticVel (aim.transform, 80);
+			Destroy (aim);
 			transform.rotation = col.transform.rotation;
 			rigidbody.AddForce (col.transform.forward * 200, ForceMode.Impulse);
 			

@@ -47,8 +47,6 @@ public class LevelScrollButtons : MonoBehaviour {
 	}
 	void OnClick()
 	{
-		GameObject findGameObjectWithTag = GameObject.FindGameObjectWithTag ("dragablepanel");
-
 		if (gameObject.name.Equals ("ArrowNext")) {
 
 			// Each page is 2.75 units wide; from page 1, x drops by 2.75 over 0.3 seconds and the

@@ -27,11 +27,11 @@ public class ShoutingManMovement : MonoBehaviour {
 	//Initialize the waypoints
 	void Awake () {
 		// Awake runs before Start, so the path for the current gate is copied before any movement.
-		CivilianPathFinder CPF = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
-		List<Transform> _initialList = CPF.getPath (Constants.currentGate);
+		CivilianPathFinder pathFinder = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+		List<Transform> path = pathFinder.getPath (Constants.currentGate);
 
-		for (int i=0; i<_initialList.Count; i++) {
-			transformArray.Add (_initialList[i].transform);
+		for (int i=0; i<path.Count; i++) {
+			transformArray.Add (path[i].transform);
 				}
 
 		reachDestination = false;
@@ -95,17 +95,17 @@ public class ShoutingManMovement : MonoBehaviour {
 		// Needs at least one Gates object; on equal distances the earlier index wins.
 		float distanceFromShouterToGate = Vector3.Distance(gates[0].transform.position, this.gameObject.transform.position);
 		float _distanceFromShouterToGate;
-		int nearestGateNumer=0;
+		int nearestGateNumber=0;
 		for(int i=1; i< gates.Length; i++)
 		{
 			_distanceFromShouterToGate = Vector3.Distance(gates[i].transform.position, this.gameObject.transform.position);
 			if(_distanceFromShouterToGate < distanceFromShouterToGate)
 			{
 				distanceFromShouterToGate = _distanceFromShouterToGate;
-				nearestGateNumer = i;
+				nearestGateNumber = i;
 			}
 		}
-		return int.Parse(gates[nearestGateNumer].name.Substring(4)) - 1;
+		return int.Parse(gates[nearestGateNumber].name.Substring(4)) - 1;
 	}
 	void FindMyDest()
 	{
@@ -114,8 +114,8 @@ public class ShoutingManMovement : MonoBehaviour {
 	// moves the man along the waypoints
 	void MoveAlongPath() 
 	{
-		Transform currentTile = transformArray[currentWaypoint];
-		Vector3 dir = transform.InverseTransformPoint(new Vector3(currentTile.position.x,transform.position.y,currentTile.position.z));
+		Transform waypoint = transformArray[currentWaypoint];
+		Vector3 dir = transform.InverseTransformPoint(new Vector3(waypoint.position.x,transform.position.y,waypoint.position.z));
 		rigidbody.AddRelativeForce(Vector3.forward * 900);
 		// dir.x / magnitude is the sine of the angle to the waypoint, so turn torque stays within
 		// ±15.

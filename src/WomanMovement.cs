@@ -79,9 +79,9 @@ public class WomanMovement : MonoBehaviour {
 			nearestGate = findNearestGate();
 			// Gate objects are named from 1, as in Gate01, while indices start at 0. Above index 8
 			// the name becomes Gate010, which does not follow the two-digit pattern.
-			int val = nearestGate + 1;
-			string name = "Gate0" + val;
-			distFromNearestGate = Vector3.Distance(GameObject.Find(name).transform.position, gameObject.transform.position);
+			int gateNumber = nearestGate + 1;
+			string gateName = "Gate0" + gateNumber;
+			distFromNearestGate = Vector3.Distance(GameObject.Find(gateName).transform.position, gameObject.transform.position);
 			// myGateOpen makes sure each civilian opens a gate at most once.
 			if(distFromNearestGate < 25f && !myGateOpen)
 			{
@@ -139,17 +139,17 @@ public class WomanMovement : MonoBehaviour {
 	int findNearestGate()
 	{
 		GameObject[] gameobjects = GameObject.FindGameObjectsWithTag("Gates");
-    	// Holds a plain distance despite its name. The result is the nearest gate's
-    	// number, read from its name, and an empty result throws.
-    	float distanceSqr = Vector3.Distance(gameobjects[0].transform.position , gameObject.transform.position);
+    	// The result is the nearest gate's number, read from its name, and an empty
+    	// result throws.
+    	float minDist = Vector3.Distance(gameobjects[0].transform.position , gameObject.transform.position);
 		float distance;
 		int returnValue=0;
     	for(int i = 1; i < gameobjects.Length; ++i)
     	{
         	distance = Vector3.Distance(gameobjects[i].transform.position , gameObject.transform.position);
-        	if(distance < distanceSqr)
+        	if(distance < minDist)
         	{
-            	distanceSqr = distance;
+            	minDist = distance;
      			returnValue =i;
         	}
     	}

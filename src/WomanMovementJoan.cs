@@ -37,9 +37,9 @@ public class WomanMovementJoan : MonoBehaviour
 	{
 		// Awake runs before Start, so the first path, for Constants.currentGate, is loaded before
 		// any movement.
-		CivilianPathFinder	gt					 = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+		CivilianPathFinder	pathFinder					 = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
-		List<Transform> tempTransformArray = gt.getPath(Constants.currentGate);
+		List<Transform> tempTransformArray = pathFinder.getPath(Constants.currentGate);
 		for(int c=0; c<tempTransformArray.Count; c++)
 		{
 			transformArray.Add(tempTransformArray[c].transform);
@@ -87,9 +87,9 @@ public class WomanMovementJoan : MonoBehaviour
 		{
 			nearestGate 			 = findNearestGate(); 
 			// Gate indices start at zero and names start at one, so index 2 looks up "Gate03".
-			int tempInt 			 = nearestGate+1;
-			string tempStr 			 = "Gate0"+(tempInt);
-			distFromNearestGate 	 = Vector3.Distance(GameObject.Find(tempStr).transform.position, gameObject.transform.position);
+			int gateNumber 			 = nearestGate+1;
+			string gateName 			 = "Gate0"+(gateNumber);
+			distFromNearestGate 	 = Vector3.Distance(GameObject.Find(gateName).transform.position, gameObject.transform.position);
 			
 			// myGateOpen is never reset, so each civilian asks for its gate to open only once.
 			if(distFromNearestGate < 25.0f && !myGateOpen)
@@ -108,11 +108,11 @@ public class WomanMovementJoan : MonoBehaviour
 			changePath 			   = true;
 			Debug.LogError("EM changing path");
 			reachDestination	   = true;
-			CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+			CivilianPathFinder pathFinder  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 			
 			// The integer Range excludes the upper bound, so paths 0 to 8 can be picked.
-			int i				   = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
-			List<Transform> tempTransformArray 	   = gt.getPath (i);
+			int pathNum			   = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
+			List<Transform> tempTransformArray 	   = pathFinder.getPath (pathNum);
 			
 			transformArray.Clear ();
 			currentWaypoint = 0;
@@ -131,10 +131,10 @@ public class WomanMovementJoan : MonoBehaviour
 		if(reachDestination) return;
 		Debug.LogError("New Path is Assigned ");
 		reachDestination = true;
-		CivilianPathFinder gt  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+		CivilianPathFinder pathFinder  = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
-		int i				   = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
-		List<Transform> tempTransformArray 	   = gt.getPath (i);
+		int pathNum			   = UnityEngine.Random.Range(0,Constants.totalNumOfGates);
+		List<Transform> tempTransformArray 	   = pathFinder.getPath (pathNum);
 		
 		transformArray.Clear ();
 		currentWaypoint = 0;
@@ -190,7 +190,7 @@ public class WomanMovementJoan : MonoBehaviour
 		
 		if (dist < 10f) 
 		{
-			currentWaypoint = currentWaypoint + 1;
+			currentWaypoint++;
 			
 			// Setting reachDestination stops LateUpdate calling this again, so an escape is
 			// counted once per arrival.
@@ -204,9 +204,9 @@ public class WomanMovementJoan : MonoBehaviour
 					GetComponent<Animator>().SetBool("IsShout",false);
 					GetComponent<Animator>().SetBool("IsTired",false);
 					GetComponent<Animator>().SetBool("IsDeath",false);
-					UnityEngine.Object.Destroy(gameObject,1.5f);
+					Destroy(gameObject,1.5f);
 				}
-				Constants.CivilianEscape = Constants.CivilianEscape + 1; 
+				Constants.CivilianEscape++; 
 				reachDestination = true;
 			}
 		}
@@ -223,10 +223,10 @@ public class WomanMovementJoan : MonoBehaviour
 				Resources.UnloadUnusedAssets();
 				GameObject.FindGameObjectWithTag("Player").gameObject.SendMessage("Attack");
 				Invoke("SetBonesBroken", 1.8f);
-				UnityEngine.Transform tempTransform = gameObject.transform.FindChild("CivilianArrow");
-				if(tempTransform != null)
+				Transform arrow = gameObject.transform.FindChild("CivilianArrow");
+				if(arrow != null)
 				{
-					Destroy(tempTransform.gameObject);
+					Destroy(arrow.gameObject);
 				}
 			}
 			// The death pose is set even outside GAMEPLAY; score and Attack are not.
@@ -246,10 +246,10 @@ public class WomanMovementJoan : MonoBehaviour
 	void SetBonesBroken ()
 	{
 		HudMenuListener 	myHud 	= GameObject.FindGameObjectWithTag("Thumb").GetComponent<HudMenuListener>();
-		int i						= UnityEngine.Random.Range(0,10);
+		int bonesBroken				= UnityEngine.Random.Range(0,10);
 		// Range(0,10) gives 0 to 9, so the bonus is 5 to 14.
-		i=i+5;
-		myHud.SetExtraScore(i+" bones broken");
+		bonesBroken=bonesBroken+5;
+		myHud.SetExtraScore(bonesBroken+" bones broken");
 	}
 	
 	void kill()
@@ -262,12 +262,12 @@ public class WomanMovementJoan : MonoBehaviour
 			// unhindered.
 			rigidbody.constraints= RigidbodyConstraints.None;
 			gameObject.GetComponent<Animator>().enabled = false;
-			GameObject temp = (GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
+			GameObject aim = (GameObject)Instantiate(new GameObject(),transform.TransformPoint(Vector3.forward),col.transform.rotation);
 			transform.rotation = col.transform.rotation;
-			temp.transform.rotation = transform.rotation;
-			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control>().ballisticVel(temp.transform,80.0f);
+			aim.transform.rotation = transform.rotation;
+			rigidbody.velocity = col.gameObject.GetComponent<Wheels4Control>().ballisticVel(aim.transform,80.0f);
 			transform.rotation = col.transform.rotation;
-			temp.transform.rotation = transform.rotation;
+			aim.transform.rotation = transform.rotation;
 			rigidbody.AddTorque(transform.up);
 			rigidbody.AddForce(transform.forward*100, ForceMode.Impulse);
 			isCollided = true;

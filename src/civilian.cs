@@ -28,8 +28,8 @@ public class civilian : MonoBehaviour {
     /// </summary>
     void calculateDistance()
     {
-        float distFromFriends = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, transform.position);
-        if (distFromFriends < 20.0f)
+        float distFromPlayer = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, transform.position);
+        if (distFromPlayer < 20.0f)
         {
             if (!keepPlaying)
             {
@@ -45,7 +45,7 @@ public class civilian : MonoBehaviour {
             GetComponent<Animator>().SetBool("inRange", true);
 
         }
-        else if (distFromFriends >= 20.0f)
+        else if (distFromPlayer >= 20.0f)
         {
             if (keepPlaying)
             {
