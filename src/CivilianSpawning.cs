@@ -66,11 +66,9 @@ public class CivilianSpawning : MonoBehaviour {
 				}
 				}
 				
-				GameObject gob = Civilians[currentCivilian];
+				GameObject prefab = Civilians[currentCivilian];
 				
-				GameObject ob = null;
-				
-				if (gob.name.Equals("MountainBiker"))
+				if (prefab.name.Equals("MountainBiker"))
 				{
 					// Bikers are skipped at gates 5 and 8 and on levels up to 3, and that tick
 					// spawns nothing.
@@ -81,11 +79,11 @@ public class CivilianSpawning : MonoBehaviour {
 					}
 				}
 	
-			if(UserPrefs.currentLevel<=3 && gob.name == "MountainBiker")
+			if(UserPrefs.currentLevel<=3 && prefab.name == "MountainBiker")
 			{
 				return;
 			}
-			ob = Instantiate (Civilians[currentCivilian], gates[currentGate].position, gates[currentGate].rotation) as GameObject;
+			Instantiate (Civilians[currentCivilian], gates[currentGate].position, gates[currentGate].rotation);
 
 			OpenGate openGate = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<OpenGate>();
 			openGate.openMyGates(Constants.currentGate);

@@ -149,16 +149,16 @@ public class FootballerRed : MonoBehaviour {
 		// Needs at least one object tagged "Gates". Ties keep the earlier index.
 		float distance = Vector3.Distance (gos [0].transform.position, gameObject.transform.position);
 		float curDistance;
-		int d = 0;
+		int index = 0;
 		for (int i = 1; i < gos.Length; i++) {
 			curDistance = Vector3.Distance (gos [i].transform.position, gameObject.transform.position);
 			if (curDistance < distance) {
 				distance = curDistance;
-				d = i;
+				index = i;
 			}
 		}
 		
-		return int.Parse(gos [d].name.Substring(4)) - 1;
+		return int.Parse(gos [index].name.Substring(4)) - 1;
 		
 	}
 	
