@@ -37,7 +37,7 @@ public class WomanMovementJoan : MonoBehaviour
 	{
 		// Awake runs before Start, so the first path, for Constants.currentGate, is loaded before
 		// any movement.
-		CivilianPathFinder	pathFinder					 = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
+		CivilianPathFinder	pathFinder			 = GameObject.FindGameObjectWithTag("Path").GetComponent<CivilianPathFinder>();
 		
 		List<Transform> tempTransformArray = pathFinder.getPath(Constants.currentGate);
 		for(int c=0; c<tempTransformArray.Count; c++)
@@ -88,7 +88,7 @@ public class WomanMovementJoan : MonoBehaviour
 			nearestGate 			 = findNearestGate(); 
 			// Gate indices start at zero and names start at one, so index 2 looks up "Gate03".
 			int gateNumber 			 = nearestGate+1;
-			string gateName 			 = "Gate0"+(gateNumber);
+			string gateName 		 = "Gate0"+(gateNumber);
 			distFromNearestGate 	 = Vector3.Distance(GameObject.Find(gateName).transform.position, gameObject.transform.position);
 			
 			// myGateOpen is never reset, so each civilian asks for its gate to open only once.
